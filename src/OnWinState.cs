@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Both methods are empty, so adding this component does nothing on its own.
+/// </summary>
+public class OnWinState : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () 
+	{
+        
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	    
+	}
+}
