@@ -256,6 +256,17 @@ namespace Table
             return this;
         }
 
+        /// 反序列化数据 String类
+        /// @param value 反序列化之后的目标数据
+        public Loader Load(ref String value)
+        {
+            // Stored like a string: a 4-byte position of the zero-terminated UTF-8 text.
+            string text = null;
+            Load(ref text);
+            value = new String(text);
+            return this;
+        }
+
         /// 反序列化数据 Binary类
         /// @param value 反序列化之后的目标数据
         public Loader Load<T>(ref T value) where T : Binary
@@ -428,6 +439,96 @@ namespace Table
                 list.Add(value);
             }
             return this;
+        }
+    }
+
+    /// String
+    public sealed class String
+    {
+        /// <summary>
+        /// The string field of a record, read as a string; a field never loaded reads as null.
+        /// </summary>
+        private string m_value;
+
+        public String(string value)
+        {
+            m_value = value;
+        }
+
+        public static implicit operator string(String value)
+        {
+            if ((object)value == null)
+            {
+                return null;
+            }
+            return value.m_value;
+        }
+    }
+
+    /// Manager
+    public abstract class Manager<T> where T : Binary, IKey
+    {
+        /// <summary>
+        /// A table file is the header (version, one row's length), the row count (4 bytes), then
+        /// the rows one after another, each header.Size long; strings and repeated lists follow
+        /// the rows at the absolute positions the rows hold. The rows are kept sorted by key.
+        /// </summary>
+        private List<T> m_list = new List<T>();
+
+        /// 表格行数
+        public int Size
+        {
+            get
+            {
+                return m_list.Count;
+            }
+        }
+
+        /// 按下标取一行
+        public T Get(int index)
+        {
+            return m_list[index];
+        }
+
+        /// 读取表格
+        /// @param path 表格所在目录
+        /// @param source 表格文件名
+        /// @param version 表格版本
+        /// @return 版本相符且读取成功
+        public bool Load(string path, string source, uint version)
+        {
+            m_list.Clear();
+            byte[] buffer = ResourceCenter.instance.LoadFile(source, path);
+            TableHeader header = new TableHeader();
+            int index = header.Load(buffer, 0);
+            if (header.Version != version)
+            {
+                UnityEngine.Debug.LogError("table " + source + " version " + header.Version + " is not " + version);
+                return false;
+            }
+            int count = BitConverter.ToInt32(buffer, index);
+            index += Marshal.SizeOf(count);
+            for (int i = 0; i < count; ++i)
+            {
+                T value = default(T);
+                NewHelper.New(ref value);
+                value.Load(buffer, index);
+                index += header.Size;
+                m_list.Add(value);
+            }
+            m_list.Sort((T a, T b) => { return a.Key().CompareTo(b.Key()); });
+            return true;
+        }
+
+        /// 按主键查找，没有时返回null
+        protected T FindInternal(ulong key)
+        {
+            int index = Utility.BinarySearch(m_list, key);
+            if (index < 0)
+            {
+                return null;
+            }
+            return m_list[index];
         }
     }
 
