@@ -34,8 +34,8 @@ public class MainStateScene
 
     public void RegisterEvent()
     {
-        EventDispatcher.AddEventListener<int, int, int>("OnPropetyChange", OnPropetyChange);
-        EventDispatcher.AddEventListener<int>("OnChangeState", OnChangeState);
+        EventDispatcher.AddEventListener<int, int, int>("OnUIChangeProp", OnPropetyChange);
+        EventDispatcher.AddEventListener<int>("OnUIChangeState", OnChangeState);
         EventDispatcher.AddEventListener<CalsaDexProto>("OnUIChangeOutLook", OnChangeOutLook);
         EventDispatcher.AddEventListener<bool>("OnUIWorking", OnWorking);
     }
@@ -47,8 +47,8 @@ public class MainStateScene
     /// </summary>
     public void DegisterEvent()
     {
-        EventDispatcher.RemoveEventListener<int, int, int>("OnPropetyChange", OnPropetyChange);
-        EventDispatcher.RemoveEventListener<int>("OnChangeState", OnChangeState);
+        EventDispatcher.RemoveEventListener<int, int, int>("OnUIChangeProp", OnPropetyChange);
+        EventDispatcher.RemoveEventListener<int>("OnUIChangeState", OnChangeState);
         EventDispatcher.RemoveEventListener<CalsaDexProto>("OnUIChangeOutLook", OnChangeOutLook);
         EventDispatcher.RemoveEventListener<bool>("OnUIWorking", OnWorking);
     }
@@ -140,7 +140,7 @@ public class MainStateScene
         // modelController.Model.
         CreateUnit(curGameState.rolemgr.maomiUnit, delegate(MaoMiObjectInfo u)
         {
-            curGameState.rolemgr.maomiUnit.FreshFeeling();
+            curGameState.rolemgr.maomiUnit.FreshFeeling(false);
             RegisterEvent();
             OnWorking(curGameState.rolemgr.maomiUnit.miaowork != null);
         });

@@ -343,6 +343,7 @@ public class MainWindow : WindowBase
     // 打开购买金币窗口
     private void OpenGoldWindow()
     {
+        YomobSdkMgr.instance.ShowMovieAd(0);
     }
 
     // 打开虚弱界面

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.Events;
 using Together;
 using System.Text.RegularExpressions; 
 
