@@ -154,7 +154,10 @@ public static class Program
     /// given name path ("A/B"); with needCollider, only one that has an enabled Collider.</summary>
     private static GameObject Find(string path, bool needCollider)
     {
-        string[] parts = path.Split('/');
+        // "NAME#N" is the Nth such object, for the rows a list clones under one name.
+        int hash = path.LastIndexOf('#');
+        s_skip = hash > 0 ? int.Parse(path.Substring(hash + 1)) - 1 : 0;
+        string[] parts = (hash > 0 ? path.Substring(0, hash) : path).Split('/');
         foreach (GameObject root in Engine.Roots.ToArray())
         {
             GameObject found = Find(root, parts, needCollider);
@@ -166,13 +169,16 @@ public static class Program
         return null;
     }
 
+    private static int s_skip;
+
     private static GameObject Find(GameObject go, string[] parts, bool needCollider)
     {
         if (!go.activeSelf)
         {
             return null;
         }
-        if (Matches(go.transform, parts) && (!needCollider || Array.Exists(go.GetComponents<Collider>(), c => c.enabled)))
+        if (Matches(go.transform, parts) && (!needCollider || Array.Exists(go.GetComponents<Collider>(), c => c.enabled))
+            && s_skip-- == 0)
         {
             return go;
         }
