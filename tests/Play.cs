@@ -10,14 +10,9 @@ static class Play
 {
     public static readonly string Root = FindRoot();
 
-    static string FindRoot()
+    static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
     {
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (dir != null && !File.Exists(Path.Combine(dir.FullName, "VirtualCat.csproj")))
-        {
-            dir = dir.Parent;
-        }
-        return dir.FullName;
+        return Path.GetDirectoryName(Path.GetDirectoryName(source));
     }
 
     public static string NewData()
