@@ -80,9 +80,8 @@ public class MaoMiUnitInfo
         }
         
         Logger.Warning("offline second: " + this.offLineSecond);
-        // Whole minutes are divided by 60 again, so each count covers one hour offline, not six
-        // minutes; the remainder is dropped.
-        OnOffline6MinuteTick(this.offLineSecond / 60);
+        // Each count covers six minutes offline; the remainder is dropped.
+        OnOffline6MinuteTick(this.offLineSecond / 360);
         UpdateAge();
         FreshFeeling(true);
     }
@@ -347,8 +346,8 @@ public class MaoMiUnitInfo
     }
 
     /// <summary>
-    /// Offline catch-up: applies 6 minutes of decay per count, then adds count steps to the small
-    /// counter but only one to the large one, and applies the HEAPTY penalty once.
+    /// Offline catch-up: applies 6 minutes of decay per count, then adds count steps to both
+    /// counters, and applies the HEAPTY penalty once.
     /// </summary>
     public void OnOffline6MinuteTick(int count)
     {
@@ -374,7 +373,7 @@ public class MaoMiUnitInfo
 
         EventDispatcher.TriggerEvent<int, int>("OnUIBianCount", 1, xiaobianCount);
         //大便
-        dabianValue += 1;
+        dabianValue += count;
         addCount = dabianValue / genbianValue2;
         dabianValue = dabianValue % genbianValue2;
         dabianCount += addCount;
