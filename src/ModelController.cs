@@ -155,6 +155,9 @@ public class ModelController
             }
         }
         InitSkinList();
+        // Mended: the Normal skin is applied at once; applied on the first Update it put back the
+        // prefab's material over the skin material the owner sets next when that comes from cache.
+        UpdateSkin(0f);
 
         // boneNode is always empty, so the method returns here and attackedPos stays at zero.
         string boneNode = string.Empty;
