@@ -6,6 +6,8 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VirtualCat.Tests")]
+
 public static class Program
 {
     public static int Main(string[] args)
