@@ -247,6 +247,11 @@ public static class Program
         {
             sb.Append(" anim=").Append(clip);
         }
+        AudioSource audio = go.GetComponent<AudioSource>();
+        if (audio != null && audio.isPlaying && audio.clip != null)
+        {
+            sb.Append(" sound=").Append(audio.clip.name);
+        }
         Console.Out.WriteLine(sb.ToString());
         for (int i = 0; i < go.transform.childCount; ++i)
         {

@@ -86,7 +86,8 @@ public class CatJobTests
             "MiaoIcon sprite=icon_cat_black", "StateLabel label=\"很好\"", "cu_cat2_mesh material=mat_cat_black");
         AssertBars(s, 100, 100, 100, 100);
         Assert.Matches("cat_3_black\\(Clone\\)\\s+cu_cat2_maker anim=\\w+", s);
-        Has(o, "RandomActionItem", "object name is Nhac nen 1");
+        Has(s, "Audio sound=Nhac nen 1");
+        Has(o, "RandomActionItem");
         Assert.DoesNotContain("[Error]", o);
         Assert.DoesNotContain("[Exception]", o);
     }
