@@ -155,8 +155,8 @@ public class ModelController
             }
         }
         InitSkinList();
-        // Mended: the Normal skin is applied at once; applied on the first Update it put back the
-        // prefab's material over the skin material the owner sets next when that comes from cache.
+        // The Normal skin is applied at once, so it cannot put the prefab's material back over the
+        // skin material that the owner sets next.
         UpdateSkin(0f);
 
         // boneNode is always empty, so the method returns here and attackedPos stays at zero.
