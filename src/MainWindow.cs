@@ -955,8 +955,7 @@ public class MainWindow : WindowBase
                 return;
             }
             SelectFuncItem item = null;
-            // The next free pooled entry is taken by position allBagItems.Count. This assumes the
-            // visible entries occupy the front of cachaeItems.
+            // A pooled entry that no listed item holds is reused, else a new one is cloned.
             if (allBagItems.Count >= cachaeItems.Count)
             {
                 GameObject go = Utility.Clone(shopitemClone);
@@ -965,9 +964,7 @@ public class MainWindow : WindowBase
             }
             else
             {
-                // The entry at index allBagItems.Count is reused. It must be an entry already
-                // reset and hidden.
-                item = cachaeItems[allBagItems.Count];
+                item = cachaeItems.Find(c => !allBagItems.ContainsValue(c));
             }
             item.Init(itemInfo.itemId, OnUseItem, OnTipsFoodItem, itemInfo);
 
@@ -1284,8 +1281,8 @@ public class MainWindow : WindowBase
         // 是否正在播放动画
         public bool IsEnable()
         {
-            // The guide counts as active while its DelayMoveAway component is enabled.
-            return delayScript.enabled;
+            // The guide counts as active while it is shown and its DelayMoveAway component is enabled.
+            return gameObject.activeSelf && delayScript.enabled;
         }
     }
 }

@@ -168,18 +168,13 @@ public class MaoMiUnitInfo
     //更新年龄
     public void UpdateAge()
     {  
-        // Age is whole hours since creation, plus one exactly on an hour boundary, e.g. 7200
-        // seconds gives 3 and 7199 gives 1.
+        // Age is whole hours since creation, e.g. 7200 seconds gives 2 and 7199 gives 1.
         int age = 0;
         long pastSec = Utility.GetPassSecondByStamp(createTimestamp);
         leftMonthSec = (int)(pastSec % 3600);
         if (leftMonthSec == 0)
         {
             age = (int)(pastSec / 3600);
-            if (pastSec > 0)
-            {
-                age += 1;
-            }
             
             leftMonthSec = 60 * 60;
         }

@@ -37,7 +37,7 @@ public class CareJobTests
         string data = SavedCat.Make(new[] { 100, 50, 100, 100 }, 1);
         string o = Play.Run(data, "wait 8", "click clearBtn", "show", "click IconSprite#2", "wait 0.5", "show",
             "click DaBianNode", "click clearBtn", "click IconSprite#2", "wait 0.5", "show",
-            "click IconSprite#1", "wait 1", "show", "wait 15", "show");
+            "click IconSprite#1", "wait 1", "show", "wait 15", "show", "wait 1800", "show");
         string listed = Play.After(o, "click clearBtn");
         Assert.Contains("NameLabel label=\"洗澡\"", listed);
         Assert.Contains("NameLabel label=\"清理便便\"", listed);
@@ -50,7 +50,23 @@ public class CareJobTests
         Assert.Contains("prop_bath_tub", Between(bath, "", "> wait 15"));
         Assert.Contains("Health_progressbar value=0.5", Between(bath, "", "> wait 15"));
         Assert.Contains("Health_progressbar value=0.9", Play.After(o, "wait 15"));
+        // A new pile after the guide was put away does not bring the guide back.
+        Assert.Contains("XiaoBianNode", Play.After(o, "wait 1800"));
+        Assert.DoesNotContain("zhiyin", Play.After(o, "wait 1800"));
         Assert.DoesNotMatch(@"\[(Error|Exception)\]", o);
+    }
+
+    [Fact]
+    public void TheFoodListKeepsWhatIsHeldWhenOneFoodRunsOutAndAnotherIsBought()
+    {
+        string data = SavedCat.Make(new[] { 50, 100, 100, 100 }, 0, 1001, 1, 1002, 1);
+        string o = Play.Run(data, "wait 8", "click eatBtn", "wait 1", "click IconSprite#1", "wait 10",
+            "click Shopbtn", "wait 1", "click IconSprite#4", "wait 1", "click OKBtn", "wait 1",
+            "click btn_return", "wait 1", "show");
+        string listed = Play.After(o, "show");
+        Assert.DoesNotContain("小鱼干", listed);
+        Assert.Contains("NameLabel label=\"猫罐头\"", listed);
+        Assert.Contains("NameLabel label=\"猫薄荷饼干\"", listed);
     }
 
     [Fact]

@@ -114,6 +114,18 @@ public class CatRuleTests : IDisposable
         Assert.Equal((xiao, xiaoLeft, da, daLeft), (cat.xiaobianCount, cat.xiaobianValue, cat.dabianCount, cat.dabianValue));
     }
 
+    [Theory]
+    [InlineData(0, 0)]
+    [InlineData(3700, 1)]
+    [InlineData(7200, 2)]
+    public void AgeCountsWholeHoursSinceCreation(int pastSeconds, int age)
+    {
+        MaoMiUnitInfo cat = NewCat(0, 100, 100, 100, 100);
+        cat.createTimestamp = Utility.GetCurTimeStamp() - pastSeconds;
+        cat.UpdateAge();
+        Assert.Equal(age, cat.iAge);
+    }
+
     [Fact]
     public void ReliveRestoresStatsAndStateAndClearsThePiles()
     {
