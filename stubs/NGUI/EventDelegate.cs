@@ -66,21 +66,6 @@ public class EventDelegate
         }
     }
 
-    /// <summary>
-    /// Makes the callback the only one of the list.
-    /// </summary>
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return null;
-        }
-        EventDelegate del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
         return Add(list, callback, false);

@@ -29,12 +29,6 @@ public class UIButtonColor : MonoBehaviour
     protected UIWidget mWidget;
     protected State mState = State.Normal;
 
-    public State state
-    {
-        get { return mState; }
-        set { SetState(value, false); }
-    }
-
     /// <summary>
     /// The color of the normal state; it starts as the widget's own color.
     /// </summary>

@@ -16,16 +16,15 @@ public class UIScrollView : MonoBehaviour
 }
 
 /// <summary>
-/// Lets a drag on its object scroll scrollView.
+/// Lets a drag on its object scroll its scroll view.
 /// </summary>
 public class UIDragScrollView : MonoBehaviour
 {
-    public UIScrollView scrollView;
 }
 
 /// <summary>
-/// Lays out its active children in their order, cell by cell: along a row (Horizontal) or a column
-/// (Vertical), starting a new line after maxPerLine cells when maxPerLine is above 0. The first cell
+/// Lays out its active children in their order, cell by cell: along a row (Horizontal), starting a
+/// new line after maxPerLine cells when maxPerLine is above 0. The first cell
 /// is at the grid's origin, the next ones to the right and downward. It lays out at Start, and then
 /// on the Update after repositionNow is set.
 /// </summary>
@@ -34,7 +33,6 @@ public class UIGrid : MonoBehaviour
     public enum Arrangement
     {
         Horizontal,
-        Vertical,
     }
 
     public Arrangement arrangement = Arrangement.Horizontal;
@@ -88,10 +86,6 @@ public class UIGrid : MonoBehaviour
             if (arrangement == Arrangement.Horizontal)
             {
                 t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, depth);
-            }
-            else
-            {
-                t.localPosition = new Vector3(cellWidth * y, -cellHeight * x, depth);
             }
             if (++x >= maxPerLine && maxPerLine > 0)
             {

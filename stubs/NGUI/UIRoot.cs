@@ -10,7 +10,6 @@ public class UIRoot : MonoBehaviour
     public enum Scaling
     {
         Flexible,
-        Constrained,
         ConstrainedOnMobiles,
     }
 
@@ -31,7 +30,6 @@ public class UICamera : MonoBehaviour
     public enum ControlScheme
     {
         Mouse,
-        Touch,
         Controller,
     }
 

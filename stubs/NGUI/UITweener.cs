@@ -2,7 +2,6 @@
 // Tweens run in Update with Time.deltaTime while enabled, as in NGUI.
 using System;
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 /// <summary>
@@ -61,17 +60,6 @@ public abstract class UITweener : MonoBehaviour
             }
             return mAmountPerDelta;
         }
-    }
-
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
-    public Direction direction
-    {
-        get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; }
     }
 
     protected void Update()
@@ -158,11 +146,6 @@ public abstract class UITweener : MonoBehaviour
     public void PlayForward()
     {
         Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     /// <summary>

@@ -87,7 +87,6 @@ public class UITexture : UIWidget
 {
     [SerializeField] protected Texture mTexture;
     [SerializeField] protected Material mMat;
-    [SerializeField] protected Shader mShader;
 
     public Texture mainTexture
     {
@@ -99,12 +98,6 @@ public class UITexture : UIWidget
     {
         get { return mMat; }
         set { mMat = value; }
-    }
-
-    public Shader shader
-    {
-        get { return mShader; }
-        set { mShader = value; }
     }
 }
 

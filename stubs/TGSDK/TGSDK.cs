@@ -27,7 +27,6 @@ namespace Together
 
         static List<string> sTestScenes = new List<string>();
         static bool sAdLoaded = false;
-        static bool sDebug = false;
         static string sGDPRConsent = "";
         static string sAgeRestricted = "";
 
@@ -53,7 +52,6 @@ namespace Together
 
         public static void SetDebugModel(bool debug)
         {
-            sDebug = debug;
         }
 
         /// <summary>

@@ -8,8 +8,6 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8,
@@ -95,18 +93,6 @@ namespace UnityEngine
         [SerializeField] internal WrapMode m_wrapMode = WrapMode.Default;
         [SerializeField] private AnimationCullingType m_cullingType = AnimationCullingType.AlwaysAnimate;
         private List<AnimationState> m_states;
-
-        public AnimationClip clip
-        {
-            get { return m_clip; }
-            set { m_clip = value; }
-        }
-
-        public bool playAutomatically
-        {
-            get { return m_playAutomatically; }
-            set { m_playAutomatically = value; }
-        }
 
         public AnimationCullingType cullingType
         {

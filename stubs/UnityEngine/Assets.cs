@@ -139,13 +139,11 @@ namespace UnityEngine
     {
         private readonly string m_path;
         private readonly string m_error;
-        private readonly int m_frame;
         private AssetBundle m_bundle;
         private Texture2D m_texture;
 
         public WWW(string url)
         {
-            m_frame = Time.s_frameCount;
             const string prefix = "file://";
             if (!url.StartsWith(prefix, StringComparison.Ordinal))
             {
@@ -157,11 +155,6 @@ namespace UnityEngine
             {
                 m_error = "Couldn't open file " + m_path;
             }
-        }
-
-        public bool isDone
-        {
-            get { return Time.s_frameCount > m_frame; }
         }
 
         public string error

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): a plain replacement so the game's code runs outside Unity.
 // Component, Behaviour and Transform.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -62,16 +61,6 @@ namespace UnityEngine
             return m_gameObject.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>() where T : class
-        {
-            return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive) where T : class
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>() where T : class
         {
             return m_gameObject.GetComponentsInChildren<T>();
@@ -80,11 +69,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
         {
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInParent<T>() where T : class
-        {
-            return m_gameObject.GetComponentsInParent<T>();
         }
 
         public T[] GetComponentsInParent<T>(bool includeInactive) where T : class

@@ -12,12 +12,11 @@ namespace UnityEngine
         internal static float s_realtime;
         private static double s_timeSum;
         private static double s_realtimeSum;
-        private static float s_timeScale = 1f;
 
         internal static void BeginFrame()
         {
             s_frameCount++;
-            s_timeSum += (double)kFrameStep * s_timeScale;
+            s_timeSum += (double)kFrameStep;
             s_realtimeSum += kFrameStep;
             s_time = (float)s_timeSum;
             s_realtime = (float)s_realtimeSum;
@@ -25,23 +24,12 @@ namespace UnityEngine
 
         public static float deltaTime
         {
-            get { return kFrameStep * s_timeScale; }
+            get { return kFrameStep; }
         }
 
         public static float time
         {
             get { return s_time; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return s_realtime; }
-        }
-
-        public static float timeScale
-        {
-            get { return s_timeScale; }
-            set { s_timeScale = value; }
         }
     }
 
@@ -83,10 +71,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
-        Stationary = 2,
         Ended = 3,
-        Canceled = 4,
     }
 
     public struct Touch
@@ -101,7 +86,7 @@ namespace UnityEngine
         private static bool s_tapPending;
         private static Vector2 s_tapPosition;
         private static Touch[] s_touches = new Touch[0];
-        private static bool s_mouse, s_mouseDown, s_mouseUp;
+        private static bool s_mouse, s_mouseDown;
         private static Vector3 s_mousePosition;
 
         /// <summary>Queues a tap for the next two frames: Began, then Ended (set by the start).</summary>
@@ -114,7 +99,6 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             s_mouseDown = false;
-            s_mouseUp = false;
             if (s_tapPending)
             {
                 s_tapPending = false;
@@ -127,7 +111,6 @@ namespace UnityEngine
             {
                 s_touches = new Touch[] { new Touch { fingerId = 0, position = s_tapPosition, phase = TouchPhase.Ended } };
                 s_mouse = false;
-                s_mouseUp = true;
             }
             else if (s_touches.Length > 0)
             {
@@ -150,11 +133,6 @@ namespace UnityEngine
             return button == 0 && s_mouseDown;
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && s_mouseUp;
-        }
-
         public static float GetAxis(string axisName)
         {
             return 0f;
@@ -163,11 +141,6 @@ namespace UnityEngine
         public static int touchCount
         {
             get { return s_touches.Length; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])s_touches.Clone(); }
         }
 
         public static Touch GetTouch(int index)
@@ -249,15 +222,6 @@ namespace UnityEngine
         public static string persistentDataPath
         {
             get { return s_persistentDataPath; }
-        }
-
-        public static int targetFrameRate { get; set; }
-
-        public static bool runInBackground { get; set; }
-
-        public static void Quit()
-        {
-            Environment.Exit(0);
         }
     }
 }

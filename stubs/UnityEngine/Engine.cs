@@ -494,18 +494,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in s_invokes)
-            {
-                if (!e.cancelled && e.target == (object)mb && e.method == method)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         private static void RunInvokes()
         {
             int count = s_invokes.Count;

@@ -225,15 +225,5 @@ namespace UnityEngine
         {
             Engine.SendMessage(this, methodName, new object[] { value }, false);
         }
-
-        public void BroadcastMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Engine.SendMessage(this, methodName, new object[] { parameter }, true);
-        }
     }
 }

@@ -31,44 +31,14 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutine(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutine(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutine(this, null, null);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Engine.AddInvoke(this, methodName, time, -1f);
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

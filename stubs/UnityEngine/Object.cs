@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): a plain replacement so the game's code runs outside Unity.
 // Object: the base of every engine object; compares equal to null once destroyed.
-using System;
 
 namespace UnityEngine
 {
@@ -87,19 +86,9 @@ namespace UnityEngine
             Engine.Destroy(obj, 0f);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.Destroy(obj, t);
-        }
-
         public static void DestroyObject(Object obj, float t)
         {
             Engine.Destroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyImmediate(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): a plain replacement so the game's code runs outside Unity.
 // Camera (plain projection math), Physics.Raycast against BoxColliders, LayerMask, colliders.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -46,12 +45,6 @@ namespace UnityEngine
         {
             get { return m_orthographicSize; }
             set { m_orthographicSize = value; }
-        }
-
-        public float fieldOfView
-        {
-            get { return m_fieldOfView; }
-            set { m_fieldOfView = value; }
         }
 
         public float nearClipPlane
@@ -151,26 +144,16 @@ namespace UnityEngine
     public enum CollisionFlags
     {
         None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4,
     }
 
     public class Collider : Component
     {
         [SerializeField] internal bool m_enabled = true;
-        [SerializeField] private bool m_isTrigger;
 
         public bool enabled
         {
             get { return m_enabled; }
             set { m_enabled = value; }
-        }
-
-        public bool isTrigger
-        {
-            get { return m_isTrigger; }
-            set { m_isTrigger = value; }
         }
     }
 
@@ -178,18 +161,6 @@ namespace UnityEngine
     {
         [SerializeField] private Vector3 m_center = Vector3.zero;
         [SerializeField] private Vector3 m_size = Vector3.one;
-
-        public Vector3 center
-        {
-            get { return m_center; }
-            set { m_center = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return m_size; }
-            set { m_size = value; }
-        }
 
         /// <summary>Distance along the local ray (origin o, direction d) to the box, or -1.</summary>
         internal float Intersect(Vector3 o, Vector3 d)
@@ -279,16 +250,6 @@ namespace UnityEngine
         public Vector3 point
         {
             get { return m_point; }
-        }
-
-        public float distance
-        {
-            get { return m_distance; }
-        }
-
-        public Transform transform
-        {
-            get { return m_collider != null ? m_collider.transform : null; }
         }
     }
 
