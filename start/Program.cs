@@ -75,7 +75,7 @@ public static class Program
         }
     }
 
-    private static void Execute(string line)
+    internal static void Execute(string line)
     {
         int space = line.IndexOf(' ');
         string command = space < 0 ? line : line.Substring(0, space);

@@ -210,11 +210,7 @@ static class InGame
 
     public static void Click(string name)
     {
-        GameObject go = Find(name);
-        Engine.SendMessage(go, "OnPress", new object[] { true }, false, true);
-        Engine.SendMessage(go, "OnPress", new object[] { false }, false, true);
-        Engine.SendMessage(go, "OnClick", null, false, true);
-        Engine.RunFrame();
+        Program.Execute("click " + name);
     }
 
     /// <summary>The text of the prompt shown, after a few frames.</summary>
