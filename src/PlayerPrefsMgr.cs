@@ -146,7 +146,8 @@ public class PlayerPrefsMgr : Singleton<PlayerPrefsMgr> {
 
     /// <summary>
     /// Volumes default to 1 before reading, and a new file is written straight away so those
-    /// defaults persist; a saved record replaces them entirely.
+    /// defaults persist; a saved record replaces them entirely, and an empty file is a saved record
+    /// of zeros, since protobuf writes no bytes for it.
     /// </summary>
     public void LoadUserSettingData()
     {
@@ -177,6 +178,7 @@ public class PlayerPrefsMgr : Singleton<PlayerPrefsMgr> {
                 else
                 {
                     fileStream.Close();
+                    this.settingData = new SettingData();
                 }
             }
         }

@@ -156,4 +156,15 @@ public class SettingsJobTests
             Singleton<WindowStack>.instance.mWindows["SettingWindow"].Close();
         }
     }
+
+    [Fact]
+    public void BothSwitchesOffStayOffAfterARestart()
+    {
+        string data = Play.NewCat();
+        Play.Run(data, "wait 8", "click Settingbtn", "wait 1", "slide MusicSlider 0", "slide SoundSlider 0");
+        string s = ShopBagJobTests.Shows(Play.Run(data, "wait 8", "click Settingbtn", "wait 1", "show"))[0];
+        ShopBagJobTests.Has(s, "SoundSlider value=0", "SpriteBtn sprite=sound_off", "MusicSlider value=0",
+            "SpriteBtn sprite=music_off");
+        Assert.DoesNotContain("Audio sound=", s);
+    }
 }
