@@ -228,14 +228,13 @@ public class SceneSetup : MonoBehaviour
         for (int i = 0; i < mItems.Count; i++)
         {            
             SceneItem si = mItems[i];
-            // The callback matches by the loaded object's name, not by this si, so an asset whose
-            // name differs from its res path is never counted and the wait below never ends.
+            // The callback matches this si, not the loaded object's name, so an asset whose name
+            // differs from its res path (a folder in the path) is still counted.
             Singleton<ResourceCenter>.instance.Load(si.res, false, delegate(UnityEngine.Object o)
             {
                 for (int n = 0; n < mItems.Count; n++)
                 {
-                    si = mItems[n];
-                    if (si.res == o.name)
+                    if (mItems[n] == si)
                     {
                         si.asset = o;
                         Debug.Log("resname :" + si.res);

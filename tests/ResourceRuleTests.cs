@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Loading (ResourceCenter) and scene setup (SceneSetup), called in the game run in-process.</summary>
+[Collection("game")]
+public class ResourceRuleTests
+{
+    [Fact]
+    public void ASceneItemFromAFolderIsPlaced()
+    {
+        InGame.Start();
+        GameObject placed = new GameObject("placed");
+        SceneSetup scene = new GameObject("scene").AddComponent<SceneSetup>();
+        scene.Lightmaps = new Texture2D[0];
+        scene.AddElement(placed, "./prop_food_bowl");
+        InGame.Wait(0.5f);
+        Assert.Equal(1f, scene.progress);
+        Assert.Equal("prop_food_bowl(Clone)", scene.transform.GetChild(0).name);
+        Object.Destroy(scene.gameObject);
+        Object.Destroy(placed);
+    }
+}
