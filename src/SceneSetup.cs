@@ -183,9 +183,9 @@ public class SceneSetup : MonoBehaviour
         LightmapSettings.lightProbes = mLightProbes;
 
         //烘培枚图集长度
-        int len = Mathf.RoundToInt(mLightmaps.Length / 2f);
+        int len = (mLightmaps.Length + 1) / 2;
         // Lightmaps are stored in pairs, far then near. Example: 6 textures give 3 LightmapData.
-        // An odd count rounds up, and the last near read then goes one past the end of the array.
+        // An odd count rounds up, and the last far map then has no near map.
         LightmapData[] lightmapDatas = new LightmapData[len];
 
         //把枚图赋值到对应的图集容器中
@@ -193,7 +193,7 @@ public class SceneSetup : MonoBehaviour
         {
             lightmapDatas[i] = new LightmapData();
             lightmapDatas[i].lightmapFar = mLightmaps[2 * i];
-            lightmapDatas[i].lightmapNear = mLightmaps[2 * i + 1];
+            lightmapDatas[i].lightmapNear = 2 * i + 1 < mLightmaps.Length ? mLightmaps[2 * i + 1] : null;
         }
         // 创建乱容器
         LightmapSettings.lightmaps = lightmapDatas;

@@ -6,6 +6,17 @@ using Xunit;
 public class ResourceRuleTests
 {
     [Fact]
+    public void ASceneWithAnOddLightmapCountBuilds()
+    {
+        InGame.Start();
+        SceneSetup scene = new GameObject("scene").AddComponent<SceneSetup>();
+        scene.Lightmaps = new Texture2D[3];
+        InGame.Wait(0.5f);
+        Assert.Equal(1f, scene.progress);
+        Object.Destroy(scene.gameObject);
+    }
+
+    [Fact]
     public void ASceneItemFromAFolderIsPlaced()
     {
         InGame.Start();
