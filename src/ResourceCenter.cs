@@ -298,8 +298,8 @@ public class ResourceCenter : Singleton<ResourceCenter>
             else
             {
                 // A url that is already loading or queued gets this multi-load attached to its
-                // task instead of a second request. Tasks are structs, so the copy is written
-                // back.
+                // task instead of a second request. Every task gets its multi-load list when it is
+                // made, so the list is shared with the copy a running coroutine holds.
                 int index = m_loadingTasks.FindIndex((AssetLoadTask tk) => { return tk.url == url; });
                 if (index != -1)
                 {
@@ -426,6 +426,7 @@ public class ResourceCenter : Singleton<ResourceCenter>
             task.url = url;
             task.staticAsset = staticAsset;
             task.handles = new List<Utility.ObjectDelegate>();
+            task.mMultiAssetLoad = new List<MultiAssetLoad>();
             if (callback != null)
             {
                 task.handles.Add(callback);

@@ -6,6 +6,19 @@ using Xunit;
 public class ResourceRuleTests
 {
     [Fact]
+    public void AMultiLoadJoiningAPlainLoadUnderWayIsToldAndTheLoadEnds()
+    {
+        InGame.Start();
+        Object[] got = null;
+        ResourceCenter.instance.LoadAudio("sfx_cough", null);
+        Engine.RunFrame();
+        ResourceCenter.instance.MultiLoad(new[] { "sfx_cough" }, ResourceCenter.AssetType.audio, objs => got = objs, false);
+        InGame.Wait(0.5f);
+        Assert.Equal("sfx_cough", Assert.Single(got).name);
+        Assert.True(ResourceCenter.instance.IsLoadingListEmpty());
+    }
+
+    [Fact]
     public void ASceneWithAnOddLightmapCountBuilds()
     {
         InGame.Start();
