@@ -497,7 +497,9 @@ public class ResourceCenter : Singleton<ResourceCenter>
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError("Load Asset Error : " + www.error);
-            // On failure the task's handles are never called, unlike the bundle path.
+            // On failure the task's handles get null, as on the bundle path.
+            task.OnLoaded(null);
+            www.Dispose();
             m_loadingTasks.Remove(task);
             yield break;
         }

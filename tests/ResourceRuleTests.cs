@@ -19,6 +19,16 @@ public class ResourceRuleTests
     }
 
     [Fact]
+    public void AFailedImageLoadStillCallsBackWithNull()
+    {
+        InGame.Start();
+        bool called = false;
+        ResourceCenter.instance.LoadTexture("cat_icon.jpg", o => called = o == null);
+        InGame.Wait(0.5f);
+        Assert.True(called);
+    }
+
+    [Fact]
     public void ASceneWithAnOddLightmapCountBuilds()
     {
         InGame.Start();
