@@ -57,8 +57,8 @@ public class U3DAsset
 
     public string Name
     {
-        get;
-        set;
+        get { return m_Name; }
+        set { m_Name = value; }
     }
 
     /// <summary>
