@@ -450,14 +450,15 @@ public class ResourceCenter : Singleton<ResourceCenter>
     ///
     public void Update()
     {
-        // Removing the current element while i advances skips every other queued task, so one
-        // Update starts fewer than m_perRequestCount when several are queued.
+        // The started task is removed and i steps back, so one Update starts up to
+        // m_perRequestCount queued tasks in order.
         int reqCnt = 0;
         for (int i = 0; i < m_tasks.Count; ++i)
         {
             AssetLoadTask task = m_tasks[i];
             m_loadingTasks.Add(task);
             m_tasks.Remove(task);
+            --i;
             if (task.assetType == AssetType.image)
             {
                 Game.context.StartCoroutine(RequestAsset(task));
