@@ -530,6 +530,7 @@ public class ResourceCenter : Singleton<ResourceCenter>
         {
             task.OnLoaded(null);
             Debug.LogError(string.Format("Load Asset Error : {0}, {1}", task.url, www.error));
+            www.Dispose();
             m_loadingTasks.Remove(task);
             yield break;
         }
