@@ -55,7 +55,7 @@ public class SceneSetup : MonoBehaviour
     /// 雾的颜色
     /// </summary>
     [SerializeField]
-    public Color fogColor = new Color(128f, 128f, 128f, 255f);
+    public Color fogColor = new Color(128f / 255f, 128f / 255f, 128f / 255f, 1f);
     /// <summary>
     /// 雾的密度
     /// </summary>
