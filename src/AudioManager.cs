@@ -99,8 +99,8 @@ public class AudioManager : Singleton<AudioManager>
                 volumeScale = 1; ;
 
             m_se.pitch = pitch;
-            // Loudness comes from m_se.volume, so SetSEVolume sets effect loudness.
-            NGUITools.PlaySound(sound, m_se.volume, pitch);
+            // Loudness is m_se.volume times the scale, so SetSEVolume sets effect loudness.
+            NGUITools.PlaySound(sound, m_se.volume * volumeScale, pitch);
         }
     }
 
