@@ -77,9 +77,8 @@ public class CharacterShader : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {  
-        // UpdateInGame is set true in Start, so in play mode this runs even without a main camera;
-        // the else branch below is reached only outside play mode, where the camera check is what
-        // protects it.
+        // UpdateInGame is set true in Start, so this runs even without a main camera; outside play
+        // mode the light then stays zero.
         if (UpdateInGame || Camera.mainCamera!=null)
         {
             Vector3 light = Vector3.zero;
@@ -87,7 +86,7 @@ public class CharacterShader : MonoBehaviour
             {
                 light = Vector3.zero;
             }
-            else
+            else if (Camera.mainCamera != null)
             {
                 light = -Camera.mainCamera.gameObject.transform.forward;
             }
