@@ -16,10 +16,10 @@ public class RPGCameraProxy : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // This passes quaternion components rather than Euler angles; with an identity rotation
-        // both are 0, so the start view is 2 up and 4 back.
+        // The same placement as a drag, from angles 0, so the start view is 2 up and 4 back in the
+        // target's frame and the first drag does not jump.
         Camera.main.transform.position = transform.position + transform.rotation *
-                                         Quaternion.Euler(transform.rotation.y, transform.rotation.x, 0) *
+                                         Quaternion.Euler(rotateY, rotateX, 0) *
                                          new Vector3(0, 2, rotateZ);
         Camera.main.transform.LookAt(transform);
     }
