@@ -170,7 +170,7 @@ public class AvatarAnimationController
     public int TickAction(int deltaTime)
     {
         // 动画播放结束
-        if (m_CurActionUnit == null || m_CurActionUnit.curSubUnit == null)
+        if (m_CurActionUnit == null || m_CurActionUnit.curSubUnit == null || mCachedAnimationState == null)
         {
             return -1;
         }

@@ -177,12 +177,12 @@ public class UIAnimationController
     }
 
     /// <summary>
-    /// Returns -1 when no action is loaded and 0 otherwise. deltaTime is passed on to the action
-    /// unit and the key lookup.
+    /// Returns -1 when no action or no clip is loaded and 0 otherwise. deltaTime is passed on to the
+    /// action unit and the key lookup.
     /// </summary>
     public int TickAction(int deltaTime)
     {
-        if (m_CurActionUnit == null || m_CurActionUnit.curSubUnit == null)
+        if (m_CurActionUnit == null || m_CurActionUnit.curSubUnit == null || mCachedAnimationState == null)
             return -1;
         m_CurActionUnit.TickAction(deltaTime);
         // Events fire only when the percentage key has grown, so each key is handled at most once
