@@ -218,11 +218,11 @@ public class MainActionUnit
 	// curindex ++
 	public void ChangeToNextSubActionUnit()
 	{
-		cacheEnd = false;
 		if (IsMainActionUnitDone())
 		{
 			return;
 		}
+		cacheEnd = false;
 		curindex++;
 		Logger.Debug("转到下一个自动作 " + curindex + " / " + subactions.Count);
 		curSubUnit = subactions[curindex];
