@@ -20,13 +20,13 @@ public class MOVE_CONTROL
 
     public static CollisionFlags Update(MaoMiObjectInfo pRole, float deltaTime)
     {
-        // Only the flat direction sets facing; the motion passed to Move is a fixed vector with a
-        // gravity step, not scaled by speed or deltaTime.
+        // Only the flat direction sets facing; the motion passed to Move is the flat direction
+        // scaled by speed and deltaTime, with a gravity step.
         Vector3 dir = end - pRole.moveControler.Position;
         Vector3 dirNormalize = dir;
         dirNormalize.y = 0;
         dirNormalize.Normalize();
-        Vector3 motion = Vector3.one;
+        Vector3 motion = dirNormalize * speed * deltaTime;
 
         motion.y -= 9.8f * Time.deltaTime;
         CollisionFlags pReturn = pRole.moveControler.Move(motion);
