@@ -94,9 +94,8 @@ public class RotaterController
         if (m_bStarted == false)
             return;
 
-        // Compares raw Euler angles, so a target expressed outside 0..360 may never count as
-        // reached and the slerp keeps running.
-        if (Vector3.Distance(Rotation.eulerAngles, m_dstDirection) <= 0.0004f)
+        // Compares the rotations, so a target expressed outside 0..360 counts as reached too.
+        if (Quaternion.Angle(Rotation, Quaternion.Euler(m_dstDirection)) <= 0.0004f)
         {
             m_bStarted = false;
             return;
