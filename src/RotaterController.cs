@@ -86,7 +86,7 @@ public class RotaterController
         m_bStarted = false;
 
         if (setDest)
-            setDirection(m_dstDirection);
+            Rotation = Quaternion.Euler(m_dstDirection);
     }
 
     public void Update(float delTime)
