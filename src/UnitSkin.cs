@@ -31,7 +31,7 @@ public class UnitSkin
     /// <summary>
     /// 是否易用
     /// </summary>
-    public bool isAvailable { get { if (mAutoDestory == true && mActived == true) return true; return true; } }
+    public bool isAvailable { get { if (mAutoDestory == true && mActived == false) return false; return true; } }
 
     /// <summary>
     /// 是否激活
