@@ -27,7 +27,7 @@ public class StateConfig// 整体状态配置信息StandData
 
 	public StandItem RandomOneStandItem()
 	{
-		int randomValue = UnityEngine.Random.Range(0, allRandomValue-1);
+		int randomValue = UnityEngine.Random.Range(0, allRandomValue);
 		foreach (var standitem in actionItems)
 		{
 			if (randomValue < standitem.percent)

@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The cat's animation rules (the action controllers), called in-process.</summary>
+/// <summary>The cat's animation rules (the action controllers, the stance draw), called in-process.</summary>
 [Collection("game")]
 public class AnimationRuleTests
 {
@@ -25,5 +26,18 @@ public class AnimationRuleTests
         UIAnimationController ui = new UIAnimationController(null);
         ui.DealCalsaDexAction(1);
         Assert.Equal(-1, ui.TickAction(33));
+    }
+
+    [Fact]
+    public void EveryStanceOfEqualWeightIsDrawn()
+    {
+        InGame.Start();
+        StateConfig config = new StateConfig(IdleStateProtoManager.instance.Find(5));
+        HashSet<int> drawn = new HashSet<int>();
+        for (int i = 0; i < 300; ++i)
+        {
+            drawn.Add(config.RandomOneStandItem().stateData.standid);
+        }
+        Assert.Equal(6, drawn.Count);
     }
 }
