@@ -120,7 +120,7 @@ public class StandItem
 	public MainActionItem RandomActionItem()
 	{
 		// Returns the first item whose cumulative threshold is above the draw, or null if none is.
-		int randomValue = UnityEngine.Random.Range(0, allTotalPercent-1);
+		int randomValue = UnityEngine.Random.Range(0, allTotalPercent);
 		foreach (MainActionItem item in actionItems)
 		{
 			if (randomValue < item.percent)
