@@ -26,9 +26,6 @@ public class UnitStrikedSkin : UnitSkin
                 info.materials[j].shader = Shader.Find("Game/Mobile/Unlit Color(Supports Lightmap)");
             }
         }
-        // Set after the base copy, this overrides the duration given to Init, so the flash stops
-        // on its first update.
-        mDuration = 0f;
     }
 
     public override void UpdateProcess(float deltaTime, UnitSkin skin)
