@@ -46,6 +46,13 @@ public class UnitStrikedSkin : UnitSkin
     public override void Dispose()
     {
         mPowerCurve = null;
+        for (int i = 0; i < mCacheRendererInfos.Count; i++)
+        {
+            for (int j = 0; j < mCacheRendererInfos[i].materials.Length; j++)
+            {
+                Object.Destroy(mCacheRendererInfos[i].materials[j]);
+            }
+        }
         base.Dispose();
     }
 
