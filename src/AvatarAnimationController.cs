@@ -176,6 +176,7 @@ public class AvatarAnimationController
         }
 
         m_CurActionUnit.TickAction(deltaTime);
+        mActionTime += deltaTime;
 
         // 运行动画
         mCachedAnimationState.enabled = true;

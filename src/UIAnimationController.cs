@@ -185,6 +185,7 @@ public class UIAnimationController
         if (m_CurActionUnit == null || m_CurActionUnit.curSubUnit == null || mCachedAnimationState == null)
             return -1;
         m_CurActionUnit.TickAction(deltaTime);
+        mActionTime += deltaTime;
         // Events fire only when the percentage key has grown, so each key is handled at most once
         // per pass through the clip.
         int nextKey = this.GetNextKey(deltaTime);
