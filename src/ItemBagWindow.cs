@@ -288,6 +288,15 @@ public class ItemBagWindow : WindowBase
 
         BagItemWidget cacheItem = null;
 
+        // An item used up while the window is open keeps its hidden widget in allBagItems, so
+        // adding it again shows that widget once more.
+        if (allBagItems.TryGetValue(itemInfo.itemId, out cacheItem))
+        {
+            cacheItem.Init(itemInfo);
+            grid.repositionNow = true;
+            return;
+        }
+
         // The next free widget is indexed by the current item count, which assumes removed items
         // still count in allBagItems.
         if (allBagItems.Count >= cachaeItems.Count)

@@ -125,6 +125,29 @@ public class ShopBagRuleTests
     }
 
     [Fact]
+    public void AnItemUsedUpWhileTheBagIsOpenGetsItsRowBackWhenAddedAgain()
+    {
+        InGame.Start();
+        WindowStack stack = Singleton<WindowStack>.instance;
+        ItemBagMgr bag = Singleton<ItemBagMgr>.instance;
+        stack.CreateAndOpenWindow("ItemBagWindow", null);
+        InGame.Wait(1);
+        WindowBase window = stack.mWindows["ItemBagWindow"];
+        try
+        {
+            bag.AddItem(4001, 1);
+            bag.DeleteItem(4001, 1);
+            bag.AddItem(4001, 1);
+            Assert.Single(window.GetWindowObject().GetComponentsInChildren<UISprite>(), s => s.spriteName == "item_teaser");
+        }
+        finally
+        {
+            window.Close();
+            bag.DeleteItem(4001, 1);
+        }
+    }
+
+    [Fact]
     public void TheTopBackButtonWindowGetsTheMaskAndReturnWhichCloseTheWindowsInTurn()
     {
         InGame.Start();
