@@ -81,6 +81,9 @@ public class MainWindow : WindowBase
     {
         base.BeforeClose();
         UnRegisterUIEvent();
+        // The function panel is closed with the window, which also takes off its bag listeners.
+        selectPanel.Reset();
+        selectType = 0;
     }
 
     // 注册界面事件

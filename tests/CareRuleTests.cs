@@ -99,6 +99,27 @@ public class CareRuleTests
     }
 
     [Fact]
+    public void ClosingTheMainWindowClosesItsFoodListSoABagChangeNoLongerReachesIt()
+    {
+        InGame.Start();
+        WindowBase main = Singleton<WindowStack>.instance.mWindows["MainWindow"];
+        InGame.Click("eatBtn");
+        Assert.Equal("eat_icon", InGame.Find("FunctionIcon").GetComponent<UISprite>().spriteName);
+        main.Close();
+        try
+        {
+            Singleton<ItemBagMgr>.instance.AddItem(1004, 1);
+            Assert.DoesNotContain(main.GetWindowObject().GetComponentsInChildren<UILabel>(true),
+                l => l.text == "鲜牛奶" && l.transform.parent.gameObject.activeSelf);
+        }
+        finally
+        {
+            main.Open();
+            Singleton<ItemBagMgr>.instance.DeleteItem(1004, 1);
+        }
+    }
+
+    [Fact]
     public void EventDispatcherSendsEachArityAndKeepsASendWhoseHandlerIsRemovedDuringIt()
     {
         List<string> got = new List<string>();
