@@ -42,10 +42,9 @@ public class PreviousControlWin : WindowBase
         mMaskPanel.gameObject.SetActive(ShowMask);
         mReturnPanel.gameObject.SetActive(ShowButton);
 
-        mTopWindow = TopCtrlWindow;
         // The mask sits at the top window's lowest depth and the return button at the stack's
         // highest, so the button stays clickable above everything.
-        mMaskPanel.depth = TopCtrlWindow.GetMinDepth();
+        mMaskPanel.depth = mTopWindow.GetMinDepth();
         mReturnPanel.depth = Singleton<WindowStack>.instance.MaxDepth;
     }
 

@@ -187,6 +187,26 @@ public class ShopBagRuleTests
     }
 
     [Fact]
+    public void ResetPanelsWithNoWindowKeepsTheTopWindowForTheReturnButton()
+    {
+        InGame.Start();
+        WindowStack stack = Singleton<WindowStack>.instance;
+        stack.CreateAndOpenWindow("ShopWindow", null);
+        InGame.Wait(1);
+        WindowBase shop = stack.mWindows["ShopWindow"];
+        try
+        {
+            ((PreviousControlWin)stack.mWindows["PreviousControlWindow"]).ResetPanels(null);
+            InGame.Click("btn_return");
+            Assert.False(shop.IsOpend);
+        }
+        finally
+        {
+            shop.Close();
+        }
+    }
+
+    [Fact]
     public void TheTableLoaderReadsStringsAndNestedListsAndFindsNothingForAnAbsentKey()
     {
         InGame.Start();
