@@ -126,9 +126,9 @@ public class WindowStack : Singleton<WindowStack>
                 mWindowList.RemoveAt(index);
             }
             WindowElement ele = new WindowElement();
-            // Re-opening a window moves it to the top. The index can repeat after a removal, but
-            // the order in the list still breaks ties.
-            ele.mStackIndex = mWindowList.Count;
+            // Re-opening a window moves it to the top, one index above the last window on the
+            // list, so no two windows share an index.
+            ele.mStackIndex = mWindowList.Count == 0 ? 0 : mWindowList[mWindowList.Count - 1].mStackIndex + 1;
             ele.mWin = winbase;
             mWindowList.Add(ele);
             // A SortPriority of -1 leaves the window out of depth sorting.

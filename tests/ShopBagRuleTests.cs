@@ -207,6 +207,38 @@ public class ShopBagRuleTests
     }
 
     [Fact]
+    public void AWindowReopenedOverOneOfTheSamePriorityStaysOnTop()
+    {
+        InGame.Start();
+        WindowStack stack = Singleton<WindowStack>.instance;
+        // Only the three windows below are stacked, the prompt closed.
+        stack.mWindows["PromptShow"].Close();
+        stack.CreateAndOpenWindow("ConfirmWindow", null);
+        InGame.Wait(1);
+        stack.CreateAndOpenWindow("ItemInfoWindow", null);
+        InGame.Wait(1);
+        WindowBase confirm = stack.mWindows["ConfirmWindow"];
+        WindowBase info = stack.mWindows["ItemInfoWindow"];
+        confirm.Close();
+        confirm.Open();
+        stack.CreateAndOpenWindow("ShopWindow", null);
+        InGame.Wait(1);
+        try
+        {
+            Assert.True(confirm.IsVisiable);
+            Assert.False(info.IsVisiable);
+        }
+        finally
+        {
+            stack.mWindows["ShopWindow"].Close();
+            info.Close();
+            confirm.Close();
+            PromptShow.Show("");
+            InGame.Wait(0.2f);
+        }
+    }
+
+    [Fact]
     public void TheTableLoaderReadsStringsAndNestedListsAndFindsNothingForAnAbsentKey()
     {
         InGame.Start();
