@@ -385,11 +385,11 @@ public class WindowBase
     public virtual void Destroy()
     {
         Singleton<WindowStack>.instance.BeforeDestroyWindow(this);
-        // Each child's Destroy removes it from this dictionary, which changes the dictionary while
-        // it is being enumerated.
-        foreach (var win in mWindowList)
+        // Each child's Destroy removes it from this dictionary, so a copy of the children is
+        // enumerated.
+        foreach (var win in new List<WindowBase>(mWindowList.Values))
         {
-            win.Value.Destroy();
+            win.Destroy();
         }
         if (mParentWindow != null)
         {
