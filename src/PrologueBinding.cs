@@ -11,14 +11,14 @@ public class PrologueBinding : TypeBinding
 
         for (int i = 0; i < Objs.Length; i++)
         {
-            if (transform == Objs[i])
+            if (Objs[i].parent != transform)
             {
                 continue;
             }
 
             GameObject obj = Objs[i].gameObject;
-            // Exactly the child whose name equals the bound value is shown; every other descendant
-            // is hidden.
+            // Exactly the child whose name equals the bound value is shown; every other child is
+            // hidden.
             obj.SetActive(obj.name == name);
         }
     }
