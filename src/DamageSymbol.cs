@@ -119,6 +119,17 @@ public class DamageSymbol : MonoBehaviour
 
         SymbolInfo[] infos = null;
         string str = damage.ToString();
+        // A pooled symbol may last have played another type, so the sprites and the label text of
+        // that play are cleared first.
+        for (int sindex = 0, smax = mSprites.Count; sindex < smax; ++sindex)
+        {
+            mSprites[sindex].enabled = false;
+        }
+        UILabel oldLabel = GetComponent<UILabel>();
+        if (oldLabel != null)
+        {
+            oldLabel.text = string.Empty;
+        }
         switch (damageType)
         {
             // Damage uses an NGUI label on this object. The other kinds draw sprites.
@@ -277,7 +288,7 @@ public class DamageSymbol : MonoBehaviour
             float scale = 0.5f * info.scale;
             spriteRender.transform.localScale = new Vector3(scale, scale, scale);
 
-            width += scale * spriteRender.sprite.rect.width;
+            width += spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width : 0;
             infoRenderers.Add(spriteRender);
         }
 
@@ -290,9 +301,9 @@ public class DamageSymbol : MonoBehaviour
             SpriteRenderer spriteRender = infoRenderers[pindex];
             SymbolInfo info = infos[pindex];
             float scale = 0.5f * info.scale;
-            half += scale * spriteRender.sprite.rect.width * 0.5f;
+            half += spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width * 0.5f : 0;
             spriteRender.transform.localPosition = new Vector3(half, 0, 0);
-            half += scale * spriteRender.sprite.rect.width * 0.5f;
+            half += spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width * 0.5f : 0;
         }
 
         // Child sprites not needed this time stay in place but are hidden.
