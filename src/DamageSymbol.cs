@@ -301,9 +301,10 @@ public class DamageSymbol : MonoBehaviour
             SpriteRenderer spriteRender = infoRenderers[pindex];
             SymbolInfo info = infos[pindex];
             float scale = 0.5f * info.scale;
-            half += spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width * 0.5f : 0;
+            float halfWidth = spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width * 0.5f : 0;
+            half += halfWidth;
             spriteRender.transform.localPosition = new Vector3(half, 0, 0);
-            half += spriteRender.sprite != null ? scale * spriteRender.sprite.rect.width * 0.5f : 0;
+            half += halfWidth;
         }
 
         // Child sprites not needed this time stay in place but are hidden.
