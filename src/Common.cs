@@ -10,9 +10,9 @@ public static class Common
     public static class CALSADEX_PROP
     {
         public const int CALSADEX_PROP_ENERGY = (int)PropertyType.PropertyType_Energy;
-        public const int CALSADEX_PROP_HEAPTY = (int)PropertyType.PropertyType_Hygiene;
-        public const int CALSADEX_PROP_DEFENCE = (int)PropertyType.PropertyType_Mood;
-        public const int CALSADEX_PROP_CAHOS = (int)PropertyType.PropertyType_Hp;
+        public const int CALSADEX_PROP_HYGIENE = (int)PropertyType.PropertyType_Hygiene;
+        public const int CALSADEX_PROP_MOOD = (int)PropertyType.PropertyType_Mood;
+        public const int CALSADEX_PROP_HP = (int)PropertyType.PropertyType_Hp;
         public const int CALSADEX_PROP_MAX = (int)PropertyType.PropertyType_Max;
     }
 }

@@ -232,7 +232,7 @@ public class FSM
         EventDispatcher.TriggerEvent("OnUIPlayState", true);
     }
 
-    public void ExistPlayState()
+    public void ExitPlayState()
     {
         IsStateDirty = true;
         this.nextStateId = -1;

@@ -139,12 +139,12 @@ public class LocalLogicMgr : Singleton<LocalLogicMgr>
 
     }
 
-    public void ReqExistPlayWithMyCalsaDex()
+    public void ReqExitPlayWithMyCalsaDex()
     {
         GameTestState mGameState = Game.inst.CurState as GameTestState;
         if (mGameState != null)
         {
-            mGameState.mainScene.maomiOjectInfo.mFSM.ExistPlayState();
+            mGameState.mainScene.maomiOjectInfo.mFSM.ExitPlayState();
 
         }
         else

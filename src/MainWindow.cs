@@ -304,7 +304,7 @@ public class MainWindow : WindowBase
             // OnUIPlayState comes back.
             if(isPlayState)
             {
-                Singleton<LocalLogicMgr>.instance.ReqExistPlayWithMyCalsaDex();
+                Singleton<LocalLogicMgr>.instance.ReqExitPlayWithMyCalsaDex();
             }
         }
         else if(path == "Shopbtn")

@@ -221,7 +221,7 @@ public class MaoMiUnitInfo
         // Any energy gain is also added to the CAHOS stat, using the clamped amount.
         if(propType == Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY && changeValue > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_CAHOS, changeValue);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HP, changeValue);
         }
         FreshFeeling(checkIll);
     }
@@ -248,7 +248,7 @@ public class MaoMiUnitInfo
             return;
         }
 
-        if (!IsWeak && property[Common.CALSADEX_PROP.CALSADEX_PROP_CAHOS] == 0)
+        if (!IsWeak && property[Common.CALSADEX_PROP.CALSADEX_PROP_HP] == 0)
         {
             ChangeState(MaoMiUnitStatus.MMUNIT_STATUS_WEAK);
             return;
@@ -259,7 +259,7 @@ public class MaoMiUnitInfo
             return;
         }
         
-        if (bCheckIll && property[Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY] < 50)
+        if (bCheckIll && property[Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE] < 50)
         {
             ChangeState(MaoMiUnitStatus.MMUNIT_STATUS_ILL);
             return;
@@ -293,7 +293,7 @@ public class MaoMiUnitInfo
         }
         if (strDecValue > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_CAHOS, -strDecValue);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HP, -strDecValue);
         }
 
     }
@@ -330,11 +330,11 @@ public class MaoMiUnitInfo
 
         if (dabianCount > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY, -2 * dabianCount, true);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, -2 * dabianCount, true);
         } 
         else if (xiaobianCount > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY, -1 * xiaobianCount, true);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, -1 * xiaobianCount, true);
         }
 
         
@@ -376,11 +376,11 @@ public class MaoMiUnitInfo
         EventDispatcher.TriggerEvent<int, int>("OnUIBianCount", 2, dabianCount);
         if (dabianCount > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY, -2 * dabianCount, true);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, -2 * dabianCount, true);
         }
         else if (xiaobianCount > 0)
         {
-            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY, -1 * xiaobianCount, true);
+            ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, -1 * xiaobianCount, true);
         }
     }
 
@@ -483,9 +483,9 @@ public class MaoMiUnitInfo
     {
         isDirty = true;
         ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY, 100);
-        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HEAPTY, 100);
-        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_DEFENCE, 100);
-        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_CAHOS, 100);
+        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, 100);
+        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_MOOD, 100);
+        ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HP, 100);
         this.ChangeState(MaoMiUnitStatus.MMUNIT_STATUS_VERYGOOD);
         this.dabianValue = 0;
         this.xiaobianValue = 0;
