@@ -20,12 +20,12 @@ public class ConfirmWindow : WindowBase
 
     public override void OnClick(GameObject gameObj)
     {
-        ComponentBinding uiType = gameObj.GetComponent<ComponentBinding>();
+        ComponentBinding comp = gameObj.GetComponent<ComponentBinding>();
 
-        if(null == uiType)
+        if(null == comp)
             return;
 
-        string path = uiType.GetPath();
+        string path = comp.GetPath();
 
         // Any other clicked path keeps the current result, which AfterOpen resets to 0, and still
         // closes the window.

@@ -113,11 +113,11 @@ public class ItemBagWindow : WindowBase
         if (btnClassDic == null)
         {
             btnClassDic = new Dictionary<string, byte>();
-            btnClassDic.Add("allClassBtn", 0);
-            btnClassDic.Add("foodClassBtn", 1);
-            btnClassDic.Add("illClassBtn", 2);
-            btnClassDic.Add("clothClassBtn", 3);
-            btnClassDic.Add("otherClassBtn", 4);
+            btnClassDic.Add("allClassBtn", (byte)ItemType.ItemType_all);
+            btnClassDic.Add("foodClassBtn", (byte)ItemType.ItemType_food);
+            btnClassDic.Add("illClassBtn", (byte)ItemType.ItemType_ill);
+            btnClassDic.Add("clothClassBtn", (byte)ItemType.ItemType_cloth);
+            btnClassDic.Add("otherClassBtn", (byte)ItemType.ItemType_other);
         }
         //和滚动列表有关系
         scrollView = Utility.FindNode<UIScrollView>(GetWindowObject(), "Scroll View");
@@ -142,17 +142,17 @@ public class ItemBagWindow : WindowBase
             cachaeItems = new List<BagItemWidget>();
             for (int i = 0; i < 10; ++i)
             {
-                UnityEngine.GameObject oo = null;
+                UnityEngine.GameObject go = null;
                 if (cloneUse)
                 {
-                    oo = Utility.Clone(shopitemClone);
+                    go = Utility.Clone(shopitemClone);
                 }
                 else
                 {
-                    oo = shopitemClone;
+                    go = shopitemClone;
                 }
                 cloneUse = true;
-                var widget = new BagItemWidget(this, oo);
+                var widget = new BagItemWidget(this, go);
                 cachaeItems.Add(widget);
                 widget.Reset();
             }
@@ -161,14 +161,12 @@ public class ItemBagWindow : WindowBase
 
     public override void OnClick(GameObject gameObj)
     {
-        ComponentBinding uiType = gameObj.GetComponent<ComponentBinding>();
+        ComponentBinding comp = gameObj.GetComponent<ComponentBinding>();
 
-        if(null == uiType)
+        if(null == comp)
             return;
 
-        string path = uiType.GetPath();
-
-        OnSelectBagClass(path);
+        OnSelectBagClass(comp.GetPath());
     }
 
     /// <summary>
@@ -200,10 +198,9 @@ public class ItemBagWindow : WindowBase
                 li.Add(c.Value);
             }
         }
-        int itemCount = li.Count;
         // Dragging is enabled only above 16 items, which is taken as the number that fit without
         // scrolling.
-        bool needCanDrag = itemCount > 16;
+        bool needCanDrag = li.Count > 16;
         if (needCanDrag)
         {
             dragView.gameObject.SetActive(true);
@@ -281,7 +278,7 @@ public class ItemBagWindow : WindowBase
     {
         //当不再当前标签下
 
-        if (curSelect == null || (btnClassDic[curSelect] != 0 && btnClassDic[curSelect] != itemInfo.protoData.itemType))
+        if (curSelect == null || (btnClassDic[curSelect] != (byte)ItemType.ItemType_all && btnClassDic[curSelect] != itemInfo.protoData.itemType))
         {
             return;
         }
@@ -325,16 +322,16 @@ public class ItemBagWindow : WindowBase
         }
         else
         {
-            foreach (var items in allBagItems)
+            foreach (var pair in allBagItems)
             {
-                items.Value.CanDragScroll(true);
+                pair.Value.CanDragScroll(true);
             }
         }
     }
     void OnItemUpdate(ItemInfo itemInfo)
     {
         //当不再当前标签下
-        if (curSelect == null || (btnClassDic[curSelect] != 0 && btnClassDic[curSelect] != itemInfo.protoData.itemType))
+        if (curSelect == null || (btnClassDic[curSelect] != (byte)ItemType.ItemType_all && btnClassDic[curSelect] != itemInfo.protoData.itemType))
         {
             return;
         }
@@ -355,7 +352,7 @@ public class ItemBagWindow : WindowBase
             return;
         }
         //当不再当前标签下
-        if (curSelect == null || (btnClassDic[curSelect] != 0 && btnClassDic[curSelect] != proto.itemType))
+        if (curSelect == null || (btnClassDic[curSelect] != (byte)ItemType.ItemType_all && btnClassDic[curSelect] != proto.itemType))
         {
             return;
         }

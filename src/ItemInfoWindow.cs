@@ -32,12 +32,12 @@ public class ItemInfoWindow : WindowBase
 
     public override void OnClick(GameObject gameObj)
     {
-        ComponentBinding uiType = gameObj.GetComponent<ComponentBinding>();
+        ComponentBinding comp = gameObj.GetComponent<ComponentBinding>();
 
-        if (null == uiType)
+        if (null == comp)
             return;
 
-        string path = uiType.GetPath();
+        string path = comp.GetPath();
 
         if (path == "CancelBtn" || path == "CancelBtn2") //注意路径 
         {

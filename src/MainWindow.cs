@@ -20,7 +20,7 @@ public class MainWindow : WindowBase
     private ZhiyinNode zhiyinNode;
     private GameObject workProgress;
 
-    private PropProgressBar[] propBar = new PropProgressBar[4] ;
+    private PropProgressBar[] propBar = new PropProgressBar[Common.CALSADEX_PROP.CALSADEX_PROP_MAX] ;
 
     private bool isPlayState;
 
@@ -44,17 +44,17 @@ public class MainWindow : WindowBase
         mainPanel = new MainUIPanel(this);
         playPanel = new PlayUIPanel(this);
 
-        propBar[0] = new PropProgressBar(this, "Energy_progressbar");
-        propBar[1] = new PropProgressBar(this, "Health_progressbar");
-        propBar[2] = new PropProgressBar(this, "Happy_progressbar");
-        propBar[3] = new PropProgressBar(this, "HP_progressbar");
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY] = new PropProgressBar(this, "Energy_progressbar");
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE] = new PropProgressBar(this, "Health_progressbar");
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_MOOD] = new PropProgressBar(this, "Happy_progressbar");
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_HP] = new PropProgressBar(this, "HP_progressbar");
 
         // The second argument is the change amount, which UpdateValue does not use. Zero is passed
         // because this is only the initial fill.
-        propBar[0].UpdateValue(Game.inst.playerInfo.property[0], 0, 100);
-        propBar[1].UpdateValue(Game.inst.playerInfo.property[1], 0, 100);
-        propBar[2].UpdateValue(Game.inst.playerInfo.property[2], 0, 100);
-        propBar[3].UpdateValue(Game.inst.playerInfo.property[3], 0, 100);
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY].UpdateValue(Game.inst.playerInfo.property[Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY], 0, 100);
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE].UpdateValue(Game.inst.playerInfo.property[Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE], 0, 100);
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_MOOD].UpdateValue(Game.inst.playerInfo.property[Common.CALSADEX_PROP.CALSADEX_PROP_MOOD], 0, 100);
+        propBar[Common.CALSADEX_PROP.CALSADEX_PROP_HP].UpdateValue(Game.inst.playerInfo.property[Common.CALSADEX_PROP.CALSADEX_PROP_HP], 0, 100);
 
         dabianNode = new BianNode(this, 2 ,"DaBianNode");
         xiaobianNode = new BianNode(this, 1, "XiaoBianNode");
@@ -247,12 +247,12 @@ public class MainWindow : WindowBase
     // 点击导航
     public override void OnClick(GameObject gameObj)
     {
-        ComponentBinding ab = gameObj.GetComponent<ComponentBinding>();
-        if(null == ab)
+        ComponentBinding cb = gameObj.GetComponent<ComponentBinding>();
+        if(null == cb)
         {
             return;
         }
-        string path = ab.GetPath();
+        string path = cb.GetPath();
         if(path == "eatBtn")
         {
             Logger.Warning("OnClick  ----  eatBtn");
@@ -357,12 +357,12 @@ public class MainWindow : WindowBase
                 winbase.Open();
 
                 // 获取当前角色
-                ConfirmWindow lotteryWindow = winbase as ConfirmWindow;
+                ConfirmWindow confirmWindow = winbase as ConfirmWindow;
                 string stringContent = string.Format("喵喵很虚弱了，是否重新选择喵喵？");
 
                 // Only result 1 restarts. Any other result just closes the prompt and leaves the
                 // pet as it is.
-                lotteryWindow.Init(1, stringContent, result =>
+                confirmWindow.Init(1, stringContent, result =>
                 {
                     if (result == 1)
                     {
@@ -534,21 +534,21 @@ public class MainWindow : WindowBase
             btnBack = NLUICommonFactory.instance.CreateButton(parent.GetComponent("GoBack"));
 
             subGrid = parent.GetComponent("GridAction").GetComponent<UIGrid>();
-            bool bCloned = true;
-            GameObject go10 = Utility.FindNode(subGrid.gameObject, "Sprite");
+            bool useTemplate = true;
+            GameObject slotTemplate = Utility.FindNode(subGrid.gameObject, "Sprite");
             // Ten action slots are prepared. The template node itself is used as the first slot
             // and the other nine are clones of it.
             for (int i = 0; i < 10; ++i)
             {
                 GameObject go = null;
-                if (bCloned)
+                if (useTemplate)
                 {
-                    bCloned = false;
-                    go = go10;
+                    useTemplate = false;
+                    go = slotTemplate;
                 }
                 else
                 {
-                    go = Utility.Clone(go10);
+                    go = Utility.Clone(slotTemplate);
                 }
                 objects.Add(go);
             }
@@ -694,8 +694,7 @@ public class MainWindow : WindowBase
                 // nine are clones. Longer lists clone more entries on demand.
                 for (int i = 0; i < 10; i++)
                 {
-                    GameObject go = null;
-                    go = cloneUse ? Utility.Clone(shopitemClone) : shopitemClone;
+                    GameObject go = cloneUse ? Utility.Clone(shopitemClone) : shopitemClone;
                     cloneUse = true;
                     SelectFuncItem item = new SelectFuncItem(this, go);
                     cachaeItems.Add(item);
@@ -759,7 +758,7 @@ public class MainWindow : WindowBase
         {
             // 从物品背包中读取食物数据
             List<ItemInfo> idlist = null;
-            if (!Singleton<ItemBagMgr>.instance.typeitems.TryGetValue(1, out idlist))
+            if (!Singleton<ItemBagMgr>.instance.typeitems.TryGetValue((byte)ItemType.ItemType_food, out idlist))
             {
                 idlist = new List<ItemInfo>();
             }
@@ -953,7 +952,7 @@ public class MainWindow : WindowBase
         private void OnItemAdd(ItemInfo itemInfo)
         {
             // 不是食物不处理
-            if(itemInfo.protoData.itemType != 1)
+            if(itemInfo.protoData.itemType != (byte)ItemType.ItemType_food)
             {
                 return;
             }
@@ -1000,7 +999,7 @@ public class MainWindow : WindowBase
         private void OnItemUpdate(ItemInfo itemInfo)
         {
             // 不是食物不处理
-            if (itemInfo.protoData.itemType != 1)
+            if (itemInfo.protoData.itemType != (byte)ItemType.ItemType_food)
             {
                 return;
             }
@@ -1022,7 +1021,7 @@ public class MainWindow : WindowBase
                 return;
             }
             // 移除物品需要判断类型是否是食物 ， 如果不是食物则返回
-            if (proto.itemType != 1)
+            if (proto.itemType != (byte)ItemType.ItemType_food)
             {
                 return;
             }

@@ -220,8 +220,7 @@ public class SelectWindow : WindowBase
 
         ResourceCenter.instance.LoadAudio("Nhac menu", (obj) =>
         {
-            AudioClip ac = obj as AudioClip;
-            AudioManager.instance.PlayBGM(ac);
+            AudioManager.instance.PlayBGM(obj as AudioClip);
         });
     }
 }

@@ -6,9 +6,9 @@ public class SettingWindow : WindowBase
 {
     private NLInput cdKeyInput;
     private UISlider soundSlider;
-    private SpriteSwapper m_spriteSwapper;
+    private SpriteSwapper soundSwapper;
     private UISlider musicSlider;
-    private SpriteSwapper m_spriteSwapper2;
+    private SpriteSwapper musicSwapper;
 
 	//声音、音乐开关
 	private bool soundOn = true;
@@ -22,10 +22,10 @@ public class SettingWindow : WindowBase
         soundSlider = GetComponent("SoundSlider").GetComponent<UISlider>();
         // Both sliders hold a child node named "SpriteBtn", so each lookup is scoped to its own
         // slider.
-        m_spriteSwapper = soundSlider.gameObject.FindNode<SpriteSwapper>("SpriteBtn");
+        soundSwapper = soundSlider.gameObject.FindNode<SpriteSwapper>("SpriteBtn");
 
         musicSlider = GetComponent("MusicSlider").GetComponent<UISlider>();
-        m_spriteSwapper2 = musicSlider.gameObject.FindNode<SpriteSwapper>("SpriteBtn");
+        musicSwapper = musicSlider.gameObject.FindNode<SpriteSwapper>("SpriteBtn");
     }
 
     public override void OnDestory()
@@ -59,16 +59,16 @@ public class SettingWindow : WindowBase
 		soundOn = AudioManager.instance.bSoundOn;
 		// The slider works as a two-position switch: 1 means on, 0 means off.
 		soundSlider.value = soundOn ? 1 : 0;
-		m_spriteSwapper.SwapSprite(soundOn);
+		soundSwapper.SwapSprite(soundOn);
 
 		musicOn = AudioManager.instance.bMusicOn;
 		musicSlider.value = musicOn ? 1 : 0;
-        m_spriteSwapper2.SwapSprite(musicOn);
+        musicSwapper.SwapSprite(musicOn);
 
 		// Handlers are added only after the slider values are set from the saved state, so that
 		// setup does not save or toggle anything.
 		EventDelegate.Add(soundSlider.onChange, SwitchSound);
-		EventDelegate.Add(musicSlider.onChange, MusicSound);
+		EventDelegate.Add(musicSlider.onChange, SwitchMusic);
 	}
 
 	public override void AfterClose ()
@@ -76,7 +76,7 @@ public class SettingWindow : WindowBase
 		// Removing the handlers on close matches the add in AfterOpen, so reopening does not leave
 		// two handlers firing per change.
 		EventDelegate.Remove(soundSlider.onChange, SwitchSound);
-		EventDelegate.Remove(musicSlider.onChange, MusicSound);
+		EventDelegate.Remove(musicSlider.onChange, SwitchMusic);
 		base.AfterClose ();
 	}
 	//声音开关
@@ -86,15 +86,15 @@ public class SettingWindow : WindowBase
 	    // saved as 0.
 	    PlayerPrefsMgr.instance.SetSoundVolum((int)soundSlider.value);
 		soundOn = ((int)soundSlider.value == 1);
-	    m_spriteSwapper.SwapSprite(soundOn);
+	    soundSwapper.SwapSprite(soundOn);
 		AudioManager.instance.DisableSE (!soundOn);
 	}
 	//音乐开关
-	public void MusicSound ()
+	public void SwitchMusic ()
 	{
 	    PlayerPrefsMgr.instance.SetMusicVolum((int)musicSlider.value);
 		musicOn = ((int)musicSlider.value == 1);
-	    m_spriteSwapper2.SwapSprite(musicOn);
+	    musicSwapper.SwapSprite(musicOn);
 		AudioManager.instance.DisableBGM (!musicOn);
 	}
 }

@@ -45,10 +45,9 @@ public class ShopWindow : WindowBase {
         if (dragView == null)
             Logger.Error("UIDragScrollView not found");
 
-        shopitemClone = GetComponent("SelectGrid");
         // The template row from the prefab is reused as the first cached widget, and all later
         // ones are clones of it.
-        shopitemClone = shopitemClone.FindNode("SelectItem");
+        shopitemClone = GetComponent("SelectGrid").FindNode("SelectItem");
 
         if (cachaeItems == null)
         {
@@ -85,9 +84,8 @@ public class ShopWindow : WindowBase {
         {
             return;
         }
-        string path = comp.GetPath();
 
-        OnSelectShopClass(path);
+        OnSelectShopClass(comp.GetPath());
     }
 
     public override void OnDestory()
@@ -111,11 +109,9 @@ public class ShopWindow : WindowBase {
         if (ShopMgr.instance.sells.TryGetValue(btnClassDic[classType], out items) == false)
             return;
 
-        int totalCount = items.Count;
-
         // Dragging is turned on only above 16 items; with fewer the list is assumed to fit without
         // scrolling.
-        bool canDragScroll = totalCount > 16;
+        bool canDragScroll = items.Count > 16;
         if (canDragScroll == true)
         {
             dragView.gameObject.SetActive(true);
