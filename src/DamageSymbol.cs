@@ -134,8 +134,7 @@ public class DamageSymbol : MonoBehaviour
         {
             // Damage uses an NGUI label on this object. The other kinds draw sprites.
             case DamageInfo.DamageType.Damage:
-                UILabel label = Utility.RegisterScript<UILabel>(gameObject);
-                label.text = string.Empty + damage;
+                Utility.RegisterScript<UILabel>(gameObject).text = string.Empty + damage;
                 break;
             case DamageInfo.DamageType.Cretic:
                 // One sprite per digit. For example, 125 gives HERO_crtical_1, HERO_crtical_2 and
@@ -143,9 +142,8 @@ public class DamageSymbol : MonoBehaviour
                 infos = new SymbolInfo[str.Length];
                 for (int cindex = 0; cindex < str.Length; ++cindex)
                 {
-                    SymbolInfo info = new SymbolInfo(SymbolType.Numeral,
+                    infos[cindex] = new SymbolInfo(SymbolType.Numeral,
                         "HERO_crtical_", str[cindex].ToString(), 0.04f, 1);
-                    infos[cindex] = info;
                 }
                 Draw(infos);
                 break;
@@ -160,9 +158,8 @@ public class DamageSymbol : MonoBehaviour
                 infos[0] = new SymbolInfo(SymbolType.Character, string.Empty, "heal_+", 0.04f, 2);
                 for (int cindex = 0; cindex < str.Length; ++cindex)
                 {
-                    SymbolInfo info = new SymbolInfo(SymbolType.Numeral, "HERO_crtical_",
+                    infos[cindex + 1] = new SymbolInfo(SymbolType.Numeral, "HERO_crtical_",
                         str[cindex].ToString(), 0.04f, 2);
-                    infos[cindex + 1] = info;
                 }
                 Draw(infos);
                 break;
@@ -184,7 +181,6 @@ public class DamageSymbol : MonoBehaviour
             t = 1.0f;
         }
 
-        float alpha = t;
         for (int sindex = 0, smax = mSprites.Count; sindex < smax; ++sindex)
         {
             Color color = mSprites[sindex].color;
@@ -252,7 +248,7 @@ public class DamageSymbol : MonoBehaviour
         }
 
         // Template for extra digits. It is taken before the loop starts popping from the list.
-        SpriteRenderer clone = sprites[0];
+        SpriteRenderer template = sprites[0];
         List<SpriteRenderer> infoRenderers = new List<SpriteRenderer>();
         float width = 0.0f;
         for (int iindex = 0; iindex < infos.Length; ++iindex)
@@ -266,8 +262,7 @@ public class DamageSymbol : MonoBehaviour
             }
             else
             {
-                GameObject cgo = Utility.Clone(clone.gameObject);
-                spriteRender = cgo.GetComponent<SpriteRenderer>();
+                spriteRender = Utility.Clone(template.gameObject).GetComponent<SpriteRenderer>();
             }
 
             spriteRender.enabled = true;

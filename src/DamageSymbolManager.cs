@@ -16,12 +16,10 @@ public class DamageSymbolManager : Singleton<DamageSymbolManager>
 		/// </summary>
 		protected override DamageSymbol Create ()
 		{
-			GameObject symbolRes = (GameObject)GameObject.Instantiate(cloneObject) as GameObject;
+			GameObject symbolRes = (GameObject)GameObject.Instantiate(cloneObject);
 			symbolRes.SetActive(true);
 			symbolRes.transform.localScale = Vector3.one;
-			DamageSymbol symbolScript = Utility.RegisterScript<DamageSymbol>(symbolRes);
-			
-			return symbolScript;
+			return Utility.RegisterScript<DamageSymbol>(symbolRes);
 		}
 		
 		public override void Dispose ()

@@ -141,8 +141,7 @@ public class TypeBinding : MonoBehaviour
                 {
                     if (mOwnerPropInfo != null)
                     {
-                        object objValue = mOwnerPropInfo.GetValue(ownerInstances[i].mObjectInstance, null);
-                        OnRefreshValue(objValue);
+                        OnRefreshValue(mOwnerPropInfo.GetValue(ownerInstances[i].mObjectInstance, null));
                     }
                     else
                     {
@@ -154,8 +153,7 @@ public class TypeBinding : MonoBehaviour
                     if (mOwnerPropInfo != null)
                     {
                         object[] index = { mParameterIndex };
-                        object objValue = mOwnerPropInfo.GetValue(ownerInstances[i].mObjectInstance, index);
-                        OnRefreshValue(objValue);
+                        OnRefreshValue(mOwnerPropInfo.GetValue(ownerInstances[i].mObjectInstance, index));
                     }
                     else
                     {

@@ -60,8 +60,7 @@ public class WindowBase
         }
         else
         {
-            GameObject obj = ret.gameObject;
-            return obj.GetComponent<T>();
+            return ret.gameObject.GetComponent<T>();
         }
     }
     public GameObject GetComponent(string path)

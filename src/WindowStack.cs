@@ -68,8 +68,7 @@ public class WindowStack : Singleton<WindowStack>
         int baseDepth = MaxDepth;
         for (int i = 0, imax = mWindowSortList.Count;i < imax; ++i)
         {
-            WindowBase win = mWindowSortList[i];
-            win.Sort(ref baseDepth);
+            mWindowSortList[i].Sort(ref baseDepth);
             ++baseDepth;
         }
         mMaxDepth = baseDepth + 1;
@@ -277,9 +276,8 @@ public class WindowStack : Singleton<WindowStack>
                     return;
                 }
                 winbase.InitWindow(winObj, winParent);
-                UIRoot root = UnityEngine.Object.FindObjectOfType<UIRoot>();
                 // The window is put under the first UIRoot found in the scene.
-                winObj.transform.parent = root.gameObject.transform;
+                winObj.transform.parent = UnityEngine.Object.FindObjectOfType<UIRoot>().gameObject.transform;
                 Utility.SetIdentityPosition(winObj);
                 mWindowFileMap[windowPath] = winbase;
                 if (callback != null)

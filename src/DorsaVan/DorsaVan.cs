@@ -43,7 +43,7 @@ namespace DorsaVan
 	//带背景的Widget
 	public interface NLWidget : NLUIElement
 	{
-		float Widget { get; }
+		float Width { get; }
 		float Height { get; }
 
 		NLWidget Clone();

@@ -106,8 +106,7 @@ namespace DorsaVan
       list.Sort(new Comparison<UIPanel>(this.Comparison));
       for (int i = 0; i < list.Count; i++)
       {
-        UIPanel panel = list[i];
-        panel.depth = depth++;
+        list[i].depth = depth++;
       }
       for (int j = 0; j < this.mSortList.Count; j++)
       {
@@ -198,8 +197,7 @@ namespace DorsaVan
   {
     public static void BindClickEvent(PathCacheFindding findding, string name, UIEventListener.VoidDelegate onClick)
     {
-      GameObject fromPathCache = findding.GetFromPathCache(name);
-      NLEventBind.BindClickEvent(fromPathCache, onClick);
+      NLEventBind.BindClickEvent(findding.GetFromPathCache(name), onClick);
     }
 
     public static void BindClickEvent(GameObject go, UIEventListener.VoidDelegate onClick)
@@ -214,8 +212,7 @@ namespace DorsaVan
 
     public static void BindPressEvent(PathCacheFindding findding, string name, UIEventListener.BoolDelegate onPress)
     {
-      GameObject fromPathCache = findding.GetFromPathCache(name);
-      NLEventBind.BindPressEvent(fromPathCache, onPress);
+      NLEventBind.BindPressEvent(findding.GetFromPathCache(name), onPress);
     }
 
     public static void BindPressEvent(GameObject go, UIEventListener.BoolDelegate onPress)
@@ -228,8 +225,7 @@ namespace DorsaVan
 
     public static void BindTonggleEvent(PathCacheFindding findding, string name, UIToggleHandle handle)
     {
-      GameObject fromPathCache = findding.GetFromPathCache(name);
-      NLEventBind.BindTonggleEvent(fromPathCache, handle);
+      NLEventBind.BindTonggleEvent(findding.GetFromPathCache(name), handle);
     }
 
     /// <summary>
@@ -412,17 +408,17 @@ namespace DorsaVan
 
   public class NLToggleImpl : NLUIElementBase, NLToggle, NLUIElement
   {
-    private UIToggle mUIInput;
+    private UIToggle mUIToggle;
 
     private UIToggle Value
     {
       get
       {
-        if (this.mUIInput == null)
+        if (this.mUIToggle == null)
         {
-          this.mUIInput = base.Find<UIToggle>();
+          this.mUIToggle = base.Find<UIToggle>();
         }
-        return this.mUIInput;
+        return this.mUIToggle;
       }
     }
 

@@ -31,8 +31,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateButton(go);
+                return CreateButton(findding.GetFromPathCache(name));
             }
             else
             {
@@ -60,8 +59,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateLabel(go);
+                return CreateLabel(findding.GetFromPathCache(name));
             }
             else
             {
@@ -85,8 +83,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateSprite(go);
+                return CreateSprite(findding.GetFromPathCache(name));
             }
             else
             {
@@ -110,8 +107,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateTexture(go);
+                return CreateTexture(findding.GetFromPathCache(name));
             }
             else
             {
@@ -135,8 +131,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateWidget(go);
+                return CreateWidget(findding.GetFromPathCache(name));
             }
             else
             {
@@ -160,8 +155,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateInput(go);
+                return CreateInput(findding.GetFromPathCache(name));
             }
             else
             {
@@ -185,8 +179,7 @@ namespace DorsaVan
         {
             if (findding != null)
             {
-                GameObject go = findding.GetFromPathCache(name);
-                return CreateToggle(go);
+                return CreateToggle(findding.GetFromPathCache(name));
             }
             else
             {

@@ -27,7 +27,7 @@ namespace DorsaVan
         }
 
         //获取控件的宽度...
-        public float Widget { get { return Value ? Value.width : 0; } }
+        public float Width { get { return Value ? Value.width : 0; } }
 
         //获取整个控件的高度...
         public float Height { get { return Value ? Value.height : 0; } }
@@ -37,14 +37,11 @@ namespace DorsaVan
         {
             if (Value != null)
             {
-                GameObject go = Utility.Clone(Value.gameObject);
-                NLWidget clone = new NLWidgetImpl(go);
-                return clone;
+                return new NLWidgetImpl(Utility.Clone(Value.gameObject));
             }
             else
             {
-                NLWidget clone = new NLWidgetImpl(null);
-                return clone;
+                return new NLWidgetImpl(null);
             }
         }
     }
