@@ -30,9 +30,9 @@ public class LeftTimeProgress : MonoBehaviour
     /// <summary>
     /// A max below 0.001 becomes 1, so the fill ratio never divides by zero or by a tiny number.
     /// </summary>
-    public void Reset(float deltime, float _maxTime)
+    public void Reset(float leftTime, float _maxTime)
     {
-        passtime = deltime;
+        passtime = leftTime;
         maxTime = _maxTime;
         if (maxTime < 0.001f)
         {
@@ -53,8 +53,7 @@ public class LeftTimeProgress : MonoBehaviour
         int minute = lastValue / 60;
         int second = lastValue % 60;
 
-        string str = string.Format("剩余时间:    {0:00}:{1:00}", minute, second);
-        progressLabel.text = str;
+        progressLabel.text = string.Format("剩余时间:    {0:00}:{1:00}", minute, second);
     }
 
 

@@ -8,39 +8,39 @@ using UnityEngine;
 /// </summary>
 public class LoadObjetsProcess : ProgressBase
 {
-    private bool mStopped; 
+    private bool mLoaded; 
     private const float DELAY_TIME = 0.5f;
     private float mDelayTime;
 
 	public LoadObjetsProcess(string[] resName, int weight) : base(weight)
 	{
-        this.mStopped = false;
+        this.mLoaded = false;
         Singleton<ResourceCenter>.instance.MultiLoad(resName, ResourceCenter.AssetType.normal, this.OnLoad, false);
 		this.mDelayTime = 0f;
 	}
     public LoadObjetsProcess(string[] resName, ResourceCenter.AssetType type, int weight)
         : base(weight)
     {
-        this.mStopped = false;
+        this.mLoaded = false;
         Singleton<ResourceCenter>.instance.MultiLoad(resName, type, this.OnLoad, false);
         this.mDelayTime = 0f;
     }
 	private void OnLoad(UnityEngine.Object[] obj)
 	{
-		this.mStopped = true;
+		this.mLoaded = true;
     }
 	public override float currentProgress
 	{
 		get
         {
-            return (float)Mathf.Clamp01(this.mDelayTime / DELAY_TIME);
+            return Mathf.Clamp01(this.mDelayTime / DELAY_TIME);
 		}
 	}
 
 	public override void UpdateProgres()
 	{
 		base.UpdateProgres();
-		if (!this.mStopped)
+		if (!this.mLoaded)
 		{
 			return;
 		}

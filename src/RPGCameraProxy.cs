@@ -11,7 +11,7 @@ public class RPGCameraProxy : MonoBehaviour
     /// <summary>
     /// Distance along local Z; it is negative so the camera sits behind the target.
     /// </summary>
-    private float rotateZ = -4;
+    private float distanceZ = -4;
 
     // Use this for initialization
     void Start()
@@ -20,7 +20,7 @@ public class RPGCameraProxy : MonoBehaviour
         // target's frame and the first drag does not jump.
         Camera.main.transform.position = transform.position + transform.rotation *
                                          Quaternion.Euler(rotateY, rotateX, 0) *
-                                         new Vector3(0, 2, rotateZ);
+                                         new Vector3(0, 2, distanceZ);
         Camera.main.transform.LookAt(transform);
     }
 
@@ -49,14 +49,14 @@ public class RPGCameraProxy : MonoBehaviour
             //限制y轴旋转 因为Y轴是从上到下
             rotateY = Mathf.Clamp(rotateY, -80, 80);
 
-            // Scrolling forward raises rotateZ toward -2, so the camera moves closer; the clamp
+            // Scrolling forward raises distanceZ toward -2, so the camera moves closer; the clamp
             // keeps the distance between 2 and 8 units.
-            rotateZ += (Input.GetAxis("Mouse ScrollWheel") * 5f);
-            rotateZ = Mathf.Clamp(rotateZ, -8, -2);
+            distanceZ += (Input.GetAxis("Mouse ScrollWheel") * 5f);
+            distanceZ = Mathf.Clamp(distanceZ, -8, -2);
 
             //旋转
             Camera.main.transform.position = transform.position + transform.rotation *
-                                             Quaternion.Euler(rotateY, rotateX, 0f) * new Vector3(0, 2, rotateZ);
+                                             Quaternion.Euler(rotateY, rotateX, 0f) * new Vector3(0, 2, distanceZ);
             // LookAt runs after the move so the camera faces the target from its new position.
             Camera.main.transform.LookAt(transform);
         }

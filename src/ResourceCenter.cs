@@ -657,8 +657,7 @@ public class ResourceCenter : Singleton<ResourceCenter>
 
     private string ProcessName(string name)
     {
-        string tmp = name.Trim();
-        return tmp;
+        return name.Trim();
     }
 
     private string GetFileUrlImage(string name)
@@ -718,19 +717,13 @@ public class ResourceCenter : Singleton<ResourceCenter>
 
     private string GetPlatformPrefix()
     {
-        string prefix = string.Empty;
-        prefix = "android/";
-
-        return prefix;
+        return "android/";
     }
 
     private byte[] ReadFile(string filename)
     {
-        byte[] result = null;
         TextAsset txt = Resources.Load(filename) as TextAsset;
-        result = txt.bytes;
-
-        return result;
+        return txt.bytes;
     }
 
     Dictionary<string, ResourceCenterStackPool> mPools = new Dictionary<string, ResourceCenterStackPool>();
@@ -758,8 +751,7 @@ public class ResourceCenter : Singleton<ResourceCenter>
                     pool.asset = new U3DAsset();
                     pool.asset.asset = o;
                     pool.asset.url = strUrl;
-                    Object oo = pool.Pop();
-                    action(oo);
+                    action(pool.Pop());
                 }
             }, false);
         }
@@ -776,8 +768,7 @@ public class ResourceCenter : Singleton<ResourceCenter>
                     return;
                 }
 
-                Object oo = pool.Pop();
-                action(oo);
+                action(pool.Pop());
             }
         }
     }

@@ -35,8 +35,7 @@ public class ResourceCenterStackPool : StackPool<Object>
 
     protected override Object Create()
     {
-        Object o = GameObject.Instantiate(this.asset.asset);
-        return o;
+        return GameObject.Instantiate(this.asset.asset);
     }
 
     public override void Push(Object sm)

@@ -11,13 +11,11 @@ public abstract class StackPool<T>
     {
         if (this.mPools.Count > 0)
         {
-            T obj = this.mPools.Pop();
-            return obj;
+            return this.mPools.Pop();
         }
         else
         {
-            T obj = this.Create();
-            return obj;
+            return this.Create();
         }
     }
 

@@ -48,9 +48,9 @@ public class TextureUVAnimation : MonoBehaviour
 			return;
 		}
 		float offsetX = this.m_curTime * anim.xFactor;
-		offsetX -= (float)((int)offsetX);
+		offsetX -= (int)offsetX;
 		float offsetY = this.m_curTime * anim.yFactor;
-		offsetY -= (float)((int)offsetY);
+		offsetY -= (int)offsetY;
 		for (int i = 0; i < anim.propNames.Length; i++)
 		{
 			string name = anim.propNames[i];
