@@ -58,7 +58,7 @@ public class AvatarAnimationController
         // again on every replay.
         animState.normalizedTime = startTime == 0 ? m_CurActionUnit.curSubUnit.GetActionStartTime() * 0.01f : startTime * 0.01f;
         animState.speed = m_CurActionUnit.curSubUnit.GetActionSpeed();
-        animState.wrapMode = (WrapMode)(int)m_CurActionUnit.curSubUnit.GetActionWrapMode();
+        animState.wrapMode = (WrapMode)m_CurActionUnit.curSubUnit.GetActionWrapMode();
         animState.enabled = true;
         mActionKey = -1;
         mEventIndex = 0;
@@ -281,7 +281,7 @@ public class AvatarAnimationController
             // 处理当前event
             switch (evt.eventCode)
             {
-                case 1: // Play Sound
+                case (int)ActionEventEnum.PlayAudio: // Play Sound
                     {
                         if(evt.paramvec.list.Count > 0)
                         {
@@ -296,8 +296,7 @@ public class AvatarAnimationController
 
                             Singleton<ResourceCenter>.instance.LoadAudio(mapproto.mappingValue, delegate (UnityEngine.Object obj)
                             {
-                                AudioClip sound = obj as AudioClip;
-                                Singleton<AudioManager>.instance.PlaySE(sound);
+                                Singleton<AudioManager>.instance.PlaySE(obj as AudioClip);
                             },false);
                         }
                     }

@@ -138,7 +138,7 @@ public class FSM
         {
             if(HasInputAction())
             {
-                mOwner.avatarAnimationController.DealCalsaDexAction(new MainActionItem(inputCacheAction.inputproto.mainActId, (int)inputCacheAction.inputproto.standId), true);
+                mOwner.avatarAnimationController.DealCalsaDexAction(new MainActionItem(inputCacheAction.inputproto.mainActId, inputCacheAction.inputproto.standId), true);
                 // Set so the idle FSM stops ticking and the same queued input is not started again
                 // on later frames.
                 isinputAction = true;
@@ -228,7 +228,7 @@ public class FSM
 
         IsStateDirty = true;
         // State 4 is the play mode, and ChangeActionPlay sets the same id.
-        this.nextStateId = 4;
+        this.nextStateId = (int)IdleFSM.MiaoStatus.MiaoStatus_Play;
         EventDispatcher.TriggerEvent("OnUIPlayState", true);
     }
 
@@ -246,12 +246,12 @@ public class FSM
 
     public IdleFSM GetIdleFSM()
     {
-        return mIdleFsm as IdleFSM;
+        return mIdleFsm;
     }
 
     public void ChangeActionPlay(int index)
     {
-        nextStateId = 4;
+        nextStateId = (int)IdleFSM.MiaoStatus.MiaoStatus_Play;
         IsStateDirty = true;
         mIdleFsm.curIdleState.ChangeStandItem(index);
     }

@@ -45,9 +45,7 @@ public class IdleFSM
 	private IdleBaseState RandomOneIdleState()
 	{
 		// unitState is used directly as a MiaoStatus index, so it must be in 0..4.
-		int index = Game.inst.playerInfo.unitState;
-
-		return allStates[index];
+		return allStates[Game.inst.playerInfo.unitState];
 	}
 
 	// 切换下一个站立的状态

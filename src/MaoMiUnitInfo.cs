@@ -15,9 +15,9 @@ public class MaoMiUnitInfo
     public int iAge;//年龄
 
     public int unitState;//状态
-    public bool IsIll { get { return unitState == 2; } }
+    public bool IsIll { get { return unitState == MaoMiUnitStatus.MMUNIT_STATUS_ILL; } }
 
-    public bool IsWeak { get { return unitState == 3; } }
+    public bool IsWeak { get { return unitState == MaoMiUnitStatus.MMUNIT_STATUS_WEAK; } }
 
     public CalsaDexProto miaoProto;
 
@@ -94,7 +94,7 @@ public class MaoMiUnitInfo
 
     public int GetEnergy()
     {
-        return this.property[0];
+        return this.property[Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY];
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class MaoMiUnitInfo
     /// </summary>
     public bool CanEnterPlay()
     {
-        if (property[2] >= 50 && property[0] >= 50)
+        if (property[Common.CALSADEX_PROP.CALSADEX_PROP_MOOD] >= 50 && property[Common.CALSADEX_PROP.CALSADEX_PROP_ENERGY] >= 50)
         {
             return true;
         }
@@ -226,14 +226,14 @@ public class MaoMiUnitInfo
         FreshFeeling(checkIll);
     }
 
-    public void ChangeState(int unityStatus)
+    public void ChangeState(int unitStatus)
     {
-        if (this.unitState == unityStatus)
+        if (this.unitState == unitStatus)
         {
             return;
         }
 
-        this.unitState = unityStatus;
+        this.unitState = unitStatus;
         isDirty = true;
         EventDispatcher.TriggerEvent<int>("OnUIChangeState", unitState);
     }
@@ -362,8 +362,8 @@ public class MaoMiUnitInfo
         //小便
         xiaobianValue += count;
         // Example: value 3 plus count 8 gives 11, so 2 new droppings and 1 carried over.
-        int addCount = xiaobianValue / 5;
-        xiaobianValue = xiaobianValue % 5;
+        int addCount = xiaobianValue / genbianValue1;
+        xiaobianValue = xiaobianValue % genbianValue1;
         xiaobianCount += addCount;
 
         EventDispatcher.TriggerEvent<int, int>("OnUIBianCount", 1, xiaobianCount);
@@ -433,8 +433,7 @@ public class MaoMiUnitInfo
             return;
         }
 
-        int energe = GetEnergy();
-        if (energe < p1+ 20)
+        if (GetEnergy() < p1+ 20)
         {
             PromptShow.Show("喵喵体力不足哦！");
             return;

@@ -96,12 +96,12 @@ public class ModelController
     {
         Singleton<ResourceCenter>.instance.Load(modelName, false, delegate(UnityEngine.Object obj)
         {
-            GameObject monsterGameObject = Utility.Instantiate(obj) as GameObject;
-            onSetModel(monsterGameObject);
+            GameObject modelObject = Utility.Instantiate(obj) as GameObject;
+            onSetModel(modelObject);
             // This controller's onSetModel must run before the owner's, because it parents the
             // model and sets scale 10. The owner then overrides position and scale and looks for
             // the renderer.
-            mOwner.onSetModel(monsterGameObject);
+            mOwner.onSetModel(modelObject);
             if (calback != null)
             {
                 calback(mOwner);
@@ -255,28 +255,28 @@ public class ModelController
         if (null == trans) return;
         Singleton<ResourceCenter>.instance.Load(objPrefab, false, delegate(UnityEngine.Object obj)
         {
-            GameObject hummer = Utility.Instantiate(obj) as GameObject;
-            hummer.name = objPrefab;
-            hummer.transform.parent = trans;
-            hummer.transform.localPosition = pos;
-            hummer.transform.localRotation = Quaternion.identity;
-            hummer.transform.localScale = Vector3.one;
+            GameObject prefabObj = Utility.Instantiate(obj) as GameObject;
+            prefabObj.name = objPrefab;
+            prefabObj.transform.parent = trans;
+            prefabObj.transform.localPosition = pos;
+            prefabObj.transform.localRotation = Quaternion.identity;
+            prefabObj.transform.localScale = Vector3.one;
 
             // Dictionary.Add throws when the same prefab name is added a second time before
             // RemovePrefab has removed it.
-            cacheAddPrefabs.Add(objPrefab, hummer);
+            cacheAddPrefabs.Add(objPrefab, prefabObj);
         });
     }
 
     public void RemovePrefab(string objPrefab)
     {
-        GameObject hummer = null;
+        GameObject prefabObj = null;
 
-        cacheAddPrefabs.TryGetValue(objPrefab, out hummer);
+        cacheAddPrefabs.TryGetValue(objPrefab, out prefabObj);
 
-        if (null == hummer) return;
-        hummer.transform.parent = null;
-        GameObject.Destroy(hummer);
+        if (null == prefabObj) return;
+        prefabObj.transform.parent = null;
+        GameObject.Destroy(prefabObj);
 
         cacheAddPrefabs.Remove(objPrefab);
     }

@@ -109,8 +109,7 @@ public class MoveControler
 
     public CollisionFlags Move(Vector3 vMoveDirect)
     {
-        CollisionFlags ms = CacheCharacterController.Move(vMoveDirect);
-        return ms;
+        return CacheCharacterController.Move(vMoveDirect);
     }
     
 }

@@ -7,7 +7,7 @@ public class RotaterController
     private MaoMiObjectInfo mOwner;
     //timer
     private bool m_bSetTime;
-    private float m_param;
+    private float m_slerpSpeed;
     private Vector3 m_dstDirection;
     private float m_startTime;
     private float m_totalTime;
@@ -18,7 +18,7 @@ public class RotaterController
     {
         mOwner = owner;
         m_bSetTime = false;
-        m_param = 8f;
+        m_slerpSpeed = 8f;
         m_bStarted = false;
     }
 
@@ -55,11 +55,11 @@ public class RotaterController
         {
             m_bStarted = true;
             // orient is in radians; 57.29578 converts it to degrees, e.g. pi/2 gives 90.
-            m_dstDirection = new Vector3(0f, orient * 57.29578f, 0f);
+            m_dstDirection = new Vector3(0f, orient * Mathf.Rad2Deg, 0f);
         }
         else
         {
-            Rotation = Quaternion.Euler(0, orient * 57.29578f, 0);
+            Rotation = Quaternion.Euler(0, orient * Mathf.Rad2Deg, 0);
         }
     }
 
@@ -77,7 +77,7 @@ public class RotaterController
     public void Init(MaoMiUnitInfo unitInfo)
     {
         // Resets the slerp speed factor from 8 to 1, which slows every later turn.
-        m_param = 1f; 
+        m_slerpSpeed = 1f; 
     }
 
     //stop must ignore other move
@@ -101,7 +101,7 @@ public class RotaterController
             return;
         }
 
-        Rotation = Quaternion.Slerp(Rotation, Quaternion.Euler(m_dstDirection), m_param * delTime);
+        Rotation = Quaternion.Slerp(Rotation, Quaternion.Euler(m_dstDirection), m_slerpSpeed * delTime);
     }
 
     public void FaceToTarget(Vector3 pos)

@@ -76,9 +76,9 @@ public class UIAnimationController
     {
         // Start times are percentages of the clip: 25 becomes normalizedTime 0.25. Zero means "use
         // the sub action's configured start", so an explicit start at 0 can't be requested.
-        animState.normalizedTime = startTime == 0 ? (float)m_CurActionUnit.curSubUnit.GetActionStartTime() * 0.01f : startTime * 0.01f;
+        animState.normalizedTime = startTime == 0 ? m_CurActionUnit.curSubUnit.GetActionStartTime() * 0.01f : startTime * 0.01f;
         animState.speed = m_CurActionUnit.curSubUnit.GetActionSpeed(); // Progress/Frame
-        animState.wrapMode = (WrapMode)((int)m_CurActionUnit.curSubUnit.GetActionWrapMode());
+        animState.wrapMode = (WrapMode)m_CurActionUnit.curSubUnit.GetActionWrapMode();
         mEventIndex = 0;
         // Setting the key to -1 lets the next tick fire events whose trigger time is 0.
         mActionKey = -1;
@@ -251,17 +251,15 @@ public class UIAnimationController
                 // Event code 1 plays a sound: its first parameter is a mapping id resolved to an
                 // audio asset, loaded and then played as a sound effect. Events without parameters
                 // or with an unknown id are skipped but still consumed.
-                case 1:
+                case (int)ActionEventEnum.PlayAudio:
                     if (actionEventData.paramvec.list.Count > 0)
                     {
-                        int MuseicId = actionEventData.paramvec.list[0];
-                        MappingProto mp = MappingProtoManager.instance.Find((uint)MuseicId);
+                        MappingProto mp = MappingProtoManager.instance.Find((uint)actionEventData.paramvec.list[0]);
                         if (mp != null)
                         {
                             Singleton<ResourceCenter>.instance.LoadAudio(mp.mappingValue, (obj) =>
                             {
-                                AudioClip clip = obj as AudioClip;
-                                Singleton<AudioManager>.instance.PlaySE(clip);
+                                Singleton<AudioManager>.instance.PlaySE(obj as AudioClip);
                             }, false);
                         }
                     }

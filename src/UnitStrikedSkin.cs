@@ -71,8 +71,7 @@ public class UnitStrikedSkin : UnitSkin
             Color c = new Color(power, power, power, 1);
             for (int i = 0, max = ri.materials.Length; i < max; ++i)
             {
-                Material m = ri.materials[i];
-                m.color = c;
+                ri.materials[i].color = c;
             }
             ri.renderer.sharedMaterials = ri.materials;
         }
