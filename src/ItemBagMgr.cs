@@ -249,8 +249,8 @@ public class ItemBagMgr : Singleton<ItemBagMgr>
                     PromptShow.Show("喵喵没生病，不用打针哦！");
                     return true;
                 }
-                Game.inst.playerInfo.ChangeProp(1, 100, false);
-                Game.inst.playerInfo.ChangeState(1);
+                Game.inst.playerInfo.ChangeProp(Common.CALSADEX_PROP.CALSADEX_PROP_HYGIENE, 100, false);
+                Game.inst.playerInfo.ChangeState(MaoMiUnitStatus.MMUNIT_STATUS_NORMAL);
                 break;
             case (byte)ItemBagType.ItemBag_PlayMaterial:
                 PromptShow.Show("功能暂未开放！");

@@ -211,16 +211,16 @@ public class LocalLogicMgr : Singleton<LocalLogicMgr>
     /// Clamps a negative change so gold never drops below zero. For example, gold 300 with a change
     /// of -500 gives a change of -300 and gold 0. The event reports the clamped change.
     /// </summary>
-    public void ChangeMoney(int param1)
+    public void ChangeMoney(int changeValue)
     {
-        if (param1 + Game.inst.Gold < 0)
+        if (changeValue + Game.inst.Gold < 0)
         {
-            param1 = -Game.inst.Gold;
+            changeValue = -Game.inst.Gold;
         }
 
-        Game.inst.Gold += param1;
+        Game.inst.Gold += changeValue;
 
-        Singleton<LocalLogicMgr>.instance.OnMoneyChange(Game.inst.Gold, param1);
+        Singleton<LocalLogicMgr>.instance.OnMoneyChange(Game.inst.Gold, changeValue);
     }
 
     public void OnAwardAd()

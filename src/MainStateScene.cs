@@ -26,8 +26,7 @@ public class MainStateScene
     {
         Singleton<ResourceCenter>.instance.LoadAudio("Nhac nen 1", delegate(UnityEngine.Object obj)
         {
-            AudioClip mm = obj as AudioClip;
-            Singleton<AudioManager>.instance.PlayBGM(mm);
+            Singleton<AudioManager>.instance.PlayBGM(obj as AudioClip);
         });
 
     }
@@ -189,7 +188,7 @@ public class MainStateScene
             RaycastHit rhit;
             Ray ray = GameMainCamera.ScreenPointToRay(position);
             // Only colliders on the Default layer can be hit.
-            if (Physics.Raycast(ray.origin, ray.direction, out rhit, (float)Mathf.Infinity, 1 << LayerMask.NameToLayer("Default")))
+            if (Physics.Raycast(ray.origin, ray.direction, out rhit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Default")))
             {
              
                 EntityBehaviour hitobject = rhit.collider.transform.GetComponent<EntityBehaviour>();

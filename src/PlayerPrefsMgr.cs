@@ -336,7 +336,7 @@ public class PlayerPrefsMgr : Singleton<PlayerPrefsMgr> {
         maoMiUnitInfo.miaoId = (uint)this.miaoptotoData.MiaoId;
         maoMiUnitInfo.createTimestamp = this.miaoptotoData.CreateTimeStamp;
         maoMiUnitInfo.szNickName = this.miaoptotoData.NickName;
-        for (int i = 0; i < 4 && i < this.miaoptotoData.PropertyList.Count; ++i)
+        for (int i = 0; i < Common.CALSADEX_PROP.CALSADEX_PROP_MAX && i < this.miaoptotoData.PropertyList.Count; ++i)
         {
             maoMiUnitInfo.property[i] = this.miaoptotoData.PropertyList[i];
         }
@@ -363,7 +363,7 @@ public class PlayerPrefsMgr : Singleton<PlayerPrefsMgr> {
         this.miaoptotoData.MiaoId = (int)maoMiUnitInfo.miaoId;
         this.miaoptotoData.LastOfflineTimeStamp = (int)Utility.GetCurTimeStamp();
         this.miaoptotoData.PropertyList.Clear();
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < Common.CALSADEX_PROP.CALSADEX_PROP_MAX; ++i)
         {
             this.miaoptotoData.PropertyList.Add(maoMiUnitInfo.property[i]);
         }
@@ -443,9 +443,8 @@ public class PlayerPrefsMgr : Singleton<PlayerPrefsMgr> {
         {
             return null;
         }
-        int lastSec = (int)Utility.GetCurTimeStamp();
-        MiaoWork work = new MiaoWork(this.workData.Param1, this.workData.EndTime- lastSec, this.workData.MaxTime);
-        return work;
+        int curTime = (int)Utility.GetCurTimeStamp();
+        return new MiaoWork(this.workData.Param1, this.workData.EndTime- curTime, this.workData.MaxTime);
     }
 
     //workend

@@ -38,7 +38,7 @@ public sealed class ItemProtoManager : Table.Manager<ItemProto>
 		ItemProtoManager.Register();
 		// The constant passed here is the table version; the base loader receives it alongside the
 		// file name.
-		return this.Load(path, this.source, 937199125u);
+		return this.Load(path, this.source, ItemProto.Version);
 	}
 
 	public ItemProto Find(uint key)
@@ -220,7 +220,7 @@ public sealed class MainActionProtoManager : Table.Manager<MainActionProto>
 	{
 		MainActionProtoManager.Register();
 		// The version here must stay equal to MainActionProto.Version.
-		return this.Load(path, this.source, 1816900369u);
+		return this.Load(path, this.source, MainActionProto.Version);
 	}
 
 	public MainActionProto Find(uint key)
@@ -346,7 +346,7 @@ public sealed class CalsaDexProtoManager : Table.Manager<CalsaDexProto>
 	public bool Load(string path)
 	{
 		CalsaDexProtoManager.Register();
-		return this.Load(path, this.source, 3654768724u);
+		return this.Load(path, this.source, CalsaDexProto.Version);
 	}
 
 	public CalsaDexProto Find(uint key)
@@ -443,7 +443,7 @@ public sealed class CalsaDexStateProtoManager : Table.Manager<CalsaDexStateProto
 	public bool Load(string path)
 	{
 		CalsaDexStateProtoManager.Register();
-		return this.Load(path, this.source, 4085807235u);
+		return this.Load(path, this.source, CalsaDexStateProto.Version);
 	}
 
 	public CalsaDexStateProto Find(uint key)
@@ -543,7 +543,7 @@ public sealed class RandomNameProtoManager : Table.Manager<RandomNameProto>
 	public bool Load(string path)
 	{
 		RandomNameProtoManager.Register();
-		return this.Load(path, this.source, 4085807235u);
+		return this.Load(path, this.source, RandomNameProto.Version);
 	}
 
 	public RandomNameProto Find(uint key)
@@ -654,7 +654,7 @@ public sealed class ShopItemProtoManager : Table.Manager<ShopItemProto>
 	public bool Load(string path)
 	{
 		ShopItemProtoManager.Register();
-		return this.Load(path, this.source, 138529512u);
+		return this.Load(path, this.source, ShopItemProto.Version);
 	}
 
 	public ShopItemProto Find(uint key)
@@ -764,7 +764,7 @@ public sealed class StandRandomListProtoManager : Table.Manager<StandRandomListP
 	public bool Load(string path)
 	{
 		StandRandomListProtoManager.Register();
-		return this.Load(path, this.source, 458096021u);
+		return this.Load(path, this.source, StandRandomListProto.Version);
 	}
 
 	public StandRandomListProto Find(uint key)
@@ -1020,7 +1020,7 @@ public sealed class SubActionProtoManager : Table.Manager<SubActionProto>
 	public bool Load(string path)
 	{
 		SubActionProtoManager.Register();
-		return this.Load(path, this.source, 2244872935u);
+		return this.Load(path, this.source, SubActionProto.Version);
 	}
 
 	public SubActionProto Find(uint key)

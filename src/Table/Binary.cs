@@ -541,8 +541,7 @@ namespace Table
             // Scans to the first zero byte, so a string with no terminator runs off the array and
             // throws.
             for (; 0 < array[index + offset]; ++offset) ;
-            Encoding ue = Encoding.GetEncoding("utf-8");
-            return ue.GetString(array, index, offset);
+            return Encoding.GetEncoding("utf-8").GetString(array, index, offset);
         }
 
         // Table使用
